@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using VideoOS.Platform.Client;
+
+namespace Meldetra.Client.Thermal
+{
+    /// <summary>
+    /// Workspace that shows the thermal view item in a single full-size layout cell.
+    /// </summary>
+    public class MeldetraThermalPlugin : WorkSpacePlugin
+    {
+        private readonly ViewItemPlugin _viewItemPlugin;
+
+        #region implementation of WorkSpacePlugin
+
+        /// <summary>
+        /// Gets the unique id of the workspace.
+        /// </summary>
+        public override Guid Id => MeldetraDefinition.MeldetraThermalWorkSpacePluginId;
+
+        /// <summary>
+        /// Returns the name of the workspace. Since this plugin only one workspace, the name can be hardcoded.
+        /// </summary>
+        public override string Name
+        {
+            get
+            {
+                return "Meldetra Thermal";
+            }
+        }
+
+
+        /// <summary>
+        /// Close the workspace.
+        /// </summary>
+        public override void Close()
+        {
+        }
+
+        /// <summary>
+        /// Init the workspace.
+        /// </summary>
+        public override void Init()
+        {
+            // Stored workspace properties are loaded before the layout is built.
+            LoadProperties(true);
+
+            // Define a layout structure to store the inner view and layout item.
+            // This plugin contains only one view item, which has coordinates (0,0,1000, 1000).
+            List<Rectangle> innerView = new List<Rectangle> { new Rectangle(0, 0, 1000, 1000) };
+            // A single rectangle over the 0 to 1000 coordinate range fills the workspace.
+            ViewAndLayoutItem.Layout = innerView.ToArray();
+
+            // Set the workspace name
+            ViewAndLayoutItem.Name = Name;
+
+            // Initialize the first view item in the layout structure. This view item does not have configuration and stored state.
+            ViewAndLayoutItem.InsertViewItemPlugin(0, _viewItemPlugin, new Dictionary<string, string>());
+        }
+
+        /// <summary>
+        /// Setup mode is not supported, so the layout cannot be edited.
+        /// </summary>
+        public override bool IsSetupStateSupported => false;
+
+        /// <summary>
+        /// The supplied view item plugin fills the only cell during Init.
+        /// </summary>
+        public MeldetraThermalPlugin(ViewItemPlugin viewItemPlugin)
+        {
+            _viewItemPlugin = viewItemPlugin;
+        }
+
+
+        #endregion implementation of WorkSpacePlugin
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using VideoOS.Platform.Client;
+
+namespace Meldetra.Client.VehicleCount
+{
+    /// <summary>
+    /// Workspace that shows the vehicle count view item in a single full-size layout cell.
+    /// </summary>
+    public class MeldetraVehicleCountPlugin : WorkSpacePlugin
+    {
+        private readonly ViewItemPlugin _viewItemPlugin;
+
+        #region implementation of WorkSpacePlugin
+
+        /// <summary>
+        /// Gets the unique id of the workspace.
+        /// </summary>
+        public override Guid Id => MeldetraDefinition.MeldetraVehicleCountWorkSpacePluginId;
+
+        /// <summary>
+        /// Returns the name of the workspace. Since this plugin only one workspace, the name can be hardcoded.
+        /// </summary>
+        public override string Name
+        {
+            get
+            {
+                return "Meldetra VehicleCount";
+            }
+        }
+
+        /// <summary>
+        /// Close the workspace.
+        /// </summary>
+        public override void Close()
+        {
+        }
+
+        /// <summary>
+        /// Init the workspace.
+        /// </summary>
+        public override void Init()
+        {
+            // Persisted workspace properties are loaded before the layout is built.
+            LoadProperties(true);
+
+            // Define a layout structure to store the inner view and layout item.
+            // This plugin contains only one view item, which has coordinates (0,0,1000, 1000).
+            List<Rectangle> innerView = new List<Rectangle> { new Rectangle(0, 0, 1000, 1000) };
+            // The layout uses the 0 to 1000 coordinate range, so this single rectangle fills the
+            // whole workspace.
+            ViewAndLayoutItem.Layout = innerView.ToArray();
+
+            // Set the workspace name
+            ViewAndLayoutItem.Name = Name;
+
+            // Initialize the first view item in the layout structure. This view item does not have configuration and stored state.
+            ViewAndLayoutItem.InsertViewItemPlugin(0, _viewItemPlugin, new Dictionary<string, string>());
+        }
+
+        /// <summary>
+        /// The workspace has no setup mode, so the layout cannot be edited by the user.
+        /// </summary>
+        public override bool IsSetupStateSupported => false;
+
+        /// <summary>
+        /// The view item plugin is supplied by the caller and placed in the only layout cell during
+        /// Init.
+        /// </summary>
+        public MeldetraVehicleCountPlugin(ViewItemPlugin viewItemPlugin)
+        {
+            _viewItemPlugin = viewItemPlugin;
+        }
+
+
+        #endregion implementation of WorkSpacePlugin
+    }
+}

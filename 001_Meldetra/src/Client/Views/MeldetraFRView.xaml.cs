@@ -1,0 +1,97 @@
+using Meldetra.Client.ViewModels;
+using Meldetra.Logger;
+using Meldetra.Models;
+using Meldetra.Models.Events;
+using Meldetra.Utilities;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Controls;
+using VideoOS.Platform.Client;
+using MessageBox = System.Windows.MessageBox;
+
+namespace Meldetra.Client.Views
+{
+    public partial class MeldetraFRView : ViewItemWpfUserControl
+    {
+        /// <summary>
+        /// Cleared after the first pass through AddCamerasToView, so later Init calls leave the
+        /// panels as they are.
+        /// </summary>
+        private bool _isInitializing = true;
+        private const int NoOfLiveFeedPanels = 4;
+        private ILogger Logger { get; }
+        private readonly Dictionary<string, ImageViewerWpfControl> _cameraStatus;
+        private readonly CameraSettings _cameraSettings;
+        private readonly List<StackPanel> _liveFeedPanels;
+        private MeldetraFRViewModel _viewModel;
+        public MeldetraFRView()
+        {
+            InitializeComponent();
+            Logger = LogManager.GetLogger(LoggerType.ROLLING_FILE);
+            // The view model comes from the DataContext set in the XAML, which InitializeComponent
+            // must create first; the fields below read from it.
+            _viewModel = DataContext as MeldetraFRViewModel;
+            _viewModel.BookMarkEvent += CreateBookMark;
+            _cameraSettings = _viewModel.CameraSettings;
+            _cameraStatus = new Dictionary<string, ImageViewerWpfControl>();
+            _liveFeedPanels = new List<StackPanel>() { cameraOneFeed, cameraTwoFeed, cameraThreeFeed, cameraFourFeed };
+        }
+
+        public override void Init()
+        {
+            AddCamerasToView();
+        }
+
+
+        private void AddCamerasToView()
+        {
+            if (_isInitializing)
+            {
+                if (_cameraSettings != null && _cameraSettings.AnalyticsCameras != null && _cameraSettings.AnalyticsCameras.Count > 0)
+                {
+                    // Matches a whole entry "FR", ignoring case; entries that only contain those
+                    // letters do not count.
+                    var frAnalyticsEnabledCameras = _cameraSettings.AnalyticsCameras
+                            .Where(c => c.AnalyticsEnabled.Contains("FR", System.StringComparer.OrdinalIgnoreCase)).ToList();
+
+                    if (frAnalyticsEnabledCameras != null && frAnalyticsEnabledCameras.Count > 0)
+                    {
+                        // Caps the count at the four panels, e.g. six matching cameras fill panels
+                        // 0 to 3 and the last two get no feed.
+                        int noOfCamerasToWatch = frAnalyticsEnabledCameras.Count < NoOfLiveFeedPanels ? frAnalyticsEnabledCameras.Count : NoOfLiveFeedPanels;
+                        for (int index = 0; index < noOfCamerasToWatch; index++)
+                        {
+                            UIHelper.AddCamera(_liveFeedPanels[index], new ImageViewerWpfControl(), frAnalyticsEnabledCameras[index].FQID, _cameraStatus);
+                        }
+                    }
+                }
+                // Set even when no camera matched, so an empty or missing settings list is not
+                // checked again.
+                _isInitializing = false;
+                Logger.Log($"Cameras added ");
+            }
+        }
+
+        /// <summary>
+        /// Handler for the view model's BookMarkEvent. Only cameras in the settings list are
+        /// bookmarked; a name not found there is ignored.
+        /// </summary>
+        private void CreateBookMark(string cameraName, object eventObject)
+        {
+            // The name must match exactly, with case counted, unlike the analytics filter.
+            if (_cameraSettings.AnalyticsCameras.Count > 0 && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
+            {
+                // The cast gives null if the event is not an FREvent, and the next line reads its
+                // DateTime.
+                var fRAnalyticsEvent = eventObject as FREvent;
+                string bookmarkDescription = $"Face recognized at {fRAnalyticsEvent.DateTime}";
+                UIHelper.CreateBookMark(_cameraSettings.AnalyticsCameras.FirstOrDefault(c => c.Name.Equals(cameraName)),
+                    Logger,
+                    "Meldetra FR Event",
+                    bookmarkDescription);
+            }
+        }
+
+        public override bool ShowToolbar => false;
+    }
+}

@@ -23,6 +23,11 @@ namespace Meldetra
         /// that persists across sessions can refer to them.
         /// </summary>
         internal static readonly Guid MeldetraPluginId = Guid.NewGuid();
+        /// <summary>
+        /// The instance the host created, set when Init starts; view models created in XAML reach
+        /// the plug-in's services through it.
+        /// </summary>
+        internal static MeldetraDefinition Instance { get; private set; }
         internal IMQTTService MQTTService { get; private set; }
         private ILogger Logger { get; set; }
         internal Config Config;
@@ -80,7 +85,8 @@ namespace Meldetra
         #endregion
         public override void Init()
         {
-            Logger = LogManager.GetLogger(LoggerType.BASE_LOGGER);
+            Instance = this;
+            Logger = LogManager.GetLogger(LoggerType.File);
             try
             {
                 SetupExceptionHandling();
@@ -107,7 +113,7 @@ namespace Meldetra
                     // from that empty list.
                     if (!MQTTService.IsReady)
                     {
-                        Logger.Log("Edge devices are not set up, Make sure that Edge devices are up and running and are configured from config tab, then launch the applicaiton", LogType.ERROR);
+                        Logger.Log("Edge devices are not set up, Make sure that Edge devices are up and running and are configured from config tab, then launch the applicaiton", LogType.Error);
                         MessageBox.Show("Edge devices are not configured or Not ready, If not configured then add them from Config tab and Relaunch app after setting up Edge deviced", "Information", MessageBoxButtons.OK,
                         MessageBoxIcon.Information);
                         
@@ -151,7 +157,7 @@ namespace Meldetra
             {
                 // This swallows any failure during Init, so the client keeps running. The lists
                 // then hold only the plugins added before the failure.
-                Logger.Log("Error in loading plugin " + exception.Message, LogType.ERROR, true);
+                Logger.Log("Error in loading plugin " + exception.Message, LogType.Error, true);
             }
 
         }
@@ -180,7 +186,7 @@ namespace Meldetra
         /// </summary>
         private void ReadConfig()
         {
-            Logger.Log("Reading the config file : Started", LogType.INFO);
+            Logger.Log("Reading the config file : Started", LogType.Information);
             try
             {
                 // The path is a fixed absolute install location. A JSON file missing there, or one
@@ -188,12 +194,12 @@ namespace Meldetra
                 // and Config stays at its previous value.
                 string json = System.IO.File.ReadAllText(ConfigFile);
                 Config = Newtonsoft.Json.JsonConvert.DeserializeObject<Config>(json);
-                Logger.Log("Reading the config file : Completed", LogType.INFO);
+                Logger.Log("Reading the config file : Completed", LogType.Information);
             }
             catch (Exception e)
             {
                 System.Windows.Forms.MessageBox.Show(e.Message, "Failed to read config.");
-                Logger.Log("Error in Reading the config file " + e.Message, LogType.ERROR);
+                Logger.Log("Error in Reading the config file " + e.Message, LogType.Error);
             }
         }
 
@@ -202,12 +208,12 @@ namespace Meldetra
         //  Do not throw exceptions from this method.
         public override void Close()
         {
-            Logger.Log("Plugin is closing", LogType.INFO);
+            Logger.Log("Plugin is closing", LogType.Information);
             // Clearing these lists empties what the ViewItemPlugins and WorkSpacePlugins
             // properties return, since both expose these same list instances.
             _viewItemPlugins.Clear();
             _workSpacePlugins.Clear();
-            Logger.Log("Plugin is Closed", LogType.INFO);
+            Logger.Log("Plugin is Closed", LogType.Information);
         }
 
         // A unique ID for the plugin
@@ -270,17 +276,17 @@ namespace Meldetra
             {
                 var assemblyName = Assembly.GetExecutingAssembly().GetName();
                 message = string.Format("Unhandled exception in {0} v{1}", assemblyName.Name, assemblyName.Version);
-                Logger.Log("Global error occured at : " + message, LogType.ERROR);
+                Logger.Log("Global error occured at : " + message, LogType.Error);
             }
             catch (Exception loggingException)
             {
-                Logger.Log(string.Format("Exception in LogUnhandledException. {0}", loggingException), LogType.ERROR);
+                Logger.Log(string.Format("Exception in LogUnhandledException. {0}", loggingException), LogType.Error);
             }
             finally
             {
                 // This runs whether or not the lookup above succeeded, so the exception itself is
                 // always logged once.
-                Logger.Log(string.Format("{0}. {1}", message, exception), LogType.ERROR);
+                Logger.Log(string.Format("{0}. {1}", message, exception), LogType.Error);
             }
         }
     }

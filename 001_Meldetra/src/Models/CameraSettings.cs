@@ -27,7 +27,7 @@ namespace Meldetra.Models
         /// </summary>
         public CameraSettings(List<Cameraconfig> pixCameraList)
         {
-            Logger = LogManager.GetLogger(LoggerType.FileLogger);
+            Logger = LogManager.GetLogger(LoggerType.File);
             try
             {
                 pixCameraListFromEdgeDevices = new List<Cameraconfig>();

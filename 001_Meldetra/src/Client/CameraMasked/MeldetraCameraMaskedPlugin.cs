@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
-using VideoOS.Platform.ConfigurationItems;
 using VideoOS.Platform.Messaging;
 
 namespace Meldetra.Client.CameraMasked

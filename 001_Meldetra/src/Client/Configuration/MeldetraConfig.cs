@@ -1,4 +1,3 @@
-using Meldetra.Models.MessageModel;
 using Meldetra.Properties;
 using System;
 using System.Drawing;

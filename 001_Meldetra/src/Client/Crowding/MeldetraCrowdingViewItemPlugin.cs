@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
-using VideoOS.Platform.ConfigurationItems;
 using VideoOS.Platform.Messaging;
 
 namespace Meldetra.Client.Crowding

@@ -48,7 +48,7 @@ namespace Meldetra.Client.LPR
         public override void Init()
         {
             base.LoadProperties(true);
-            Logger = LogManager.GetLogger(LoggerType.FileLogger);
+            Logger = LogManager.GetLogger(LoggerType.File);
             List<System.Drawing.Rectangle> list = new List<System.Drawing.Rectangle>();
             list.Add(new System.Drawing.Rectangle(0, 0, 1000, 1000));
             base.ViewAndLayoutItem.Layout = list.ToArray();

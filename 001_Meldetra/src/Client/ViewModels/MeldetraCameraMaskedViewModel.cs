@@ -9,11 +9,7 @@ using System.Windows;
 using Meldetra.DAL;
 using Meldetra.Models;
 using Meldetra.Models.Events;
-using VideoOS.Platform.Live;
-using VideoOS.Platform.Util;
 using VideoOS.Platform.Messaging;
-using VideoOS.Platform.Background;
-using Meldetra.Client.Services;
 using Meldetra.Logger;
 
 #endregion

@@ -1,3 +1,4 @@
+using Meldetra.Logger;
 using Meldetra.Models;
 using System;
 using System.Linq;
@@ -37,7 +38,7 @@ namespace Meldetra.Client.ViewModels
              DispatcherPriority.Background,
              new Action(() =>
              {
-                 Logger.Log("JSON Respose from Analytics Server: " + analyticsType, Logger.LogType.Info);
+                 Logger.Log("JSON Respose from Analytics Server: " + analyticsType, LogType.Information);
 
                 var eventObject = AnalyticsEventFactory.GetEventObject(analyticsType, analyticsEvent) as ES.FREvent;
                 // IPAddress comes from the first camera whose name matches exactly and

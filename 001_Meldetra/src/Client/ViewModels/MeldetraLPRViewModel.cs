@@ -1,10 +1,7 @@
 using Meldetra.DAL;
 using Meldetra.Logger;
 using Meldetra.Models;
-using Meldetra.Models.Analytics;
-using Meldetra.Models.Configuration;
 using Meldetra.Models.Events;
-using Meldetra.Storage;
 using Meldetra.Utilities;
 using System;
 using System.Collections.ObjectModel;

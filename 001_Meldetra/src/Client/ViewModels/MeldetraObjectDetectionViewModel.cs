@@ -4,7 +4,6 @@ using Meldetra.Models.Events;
 using System;
 using System.IO;
 using System.Linq;
-using Meldetra.ExceptionHandling;
 using System.Windows;
 
 namespace Meldetra.Client.ViewModels
@@ -40,7 +39,7 @@ namespace Meldetra.Client.ViewModels
             // stored.
             System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() =>
             {
-            Logger.Log("JSON Respose from Analytics Server: " + analyticsType, LogType.Info);
+            Logger.Log("JSON Respose from Analytics Server: " + analyticsType, LogType.Information);
             // Store analytics in DB
             var analyticsData = AnalyticsEventFactory.GetEventObject(analyticsType, analyticsEvent) as ObjectDetectionEvent;
 

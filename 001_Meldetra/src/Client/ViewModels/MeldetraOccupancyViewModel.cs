@@ -1,5 +1,4 @@
 using Meldetra.DAL;
-using Meldetra.ExceptionHandling;
 using Meldetra.Logger;
 using Meldetra.Models;
 using Meldetra.Models.Events;
@@ -68,7 +67,7 @@ namespace Meldetra.Client.ViewModels
             // below are raised on the thread that owns the bindings.
             System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() =>
             {
-                Logger.Log("JSON Respose from Analytics Server: " + analyticsType, LogType.Info);
+                Logger.Log("JSON Respose from Analytics Server: " + analyticsType, LogType.Information);
                 // Store analytics in DB
                 var occupancyEvent = AnalyticsEventFactory.GetEventObject(analyticsType, analyticsEvent) as OccupancyEvent;
 

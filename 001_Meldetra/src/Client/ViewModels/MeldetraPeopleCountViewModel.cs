@@ -1,4 +1,3 @@
-using Meldetra.ExceptionHandling;
 using Meldetra.Logger;
 using Meldetra.Models;
 using Meldetra.Models.Events;
@@ -39,7 +38,7 @@ namespace Meldetra.Client.ViewModels
             // storage and display updates happen after it returns.
             System.Windows.Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new Action(() =>
             {
-                Logger.Log("JSON Respose from Analytics Server: " + analyticsType, LogType.Info);
+                Logger.Log("JSON Respose from Analytics Server: " + analyticsType, LogType.Information);
                 // Store analytics in DB
                 var analyticsData = AnalyticsEventFactory.GetEventObject(analyticsType, analyticsEvent) as PeopleCountEvent;
 

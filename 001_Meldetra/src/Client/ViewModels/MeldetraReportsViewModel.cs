@@ -1,8 +1,6 @@
 using Meldetra.Commands;
 using Meldetra.DAL;
-using Meldetra.Helpers;
 using Meldetra.Logger;
-using Meldetra.Models.Base;
 using Meldetra.Models.Events;
 using Meldetra.Utilities;
 using System;
@@ -404,7 +402,7 @@ namespace Meldetra.Client.ViewModels
             // Export stays disabled while an export runs, so two exports cannot overlap.
             ExportToSelectedFormatCommand = new RelayCommand(ExecuteExportToSelectedFormatCommand, p => !_currentlyExporting);
 
-            this.Logger = LogManager.GetLogger(LoggerType.MilestonePlugin);
+            this.Logger = LogManager.GetLogger(LoggerType.File);
             ReportEvents = new ObservableCollection<BaseEvent>();
             FormatsToExport = new List<string>
             {
@@ -483,7 +481,7 @@ namespace Meldetra.Client.ViewModels
             }
             catch (Exception ex)
             {
-                this.Logger.Log("Unable to process next page events" + ex.Message, LogType.Serious);
+                this.Logger.Log("Unable to process next page events" + ex.Message, LogType.Error);
             }
         }
 
@@ -509,7 +507,7 @@ namespace Meldetra.Client.ViewModels
             }
             catch (Exception ex)
             {
-                this.Logger.Log("Unable to process previous page events" + ex.Message, LogType.Serious);
+                this.Logger.Log("Unable to process previous page events" + ex.Message, LogType.Error);
             }
         }
 
@@ -660,7 +658,7 @@ namespace Meldetra.Client.ViewModels
             }
             catch (Exception ex)
             {
-                this.Logger.Log("Unable to update pagination variables" + ex.Message, LogType.Serious);
+                this.Logger.Log("Unable to update pagination variables" + ex.Message, LogType.Error);
             }
         }
 
@@ -706,7 +704,7 @@ namespace Meldetra.Client.ViewModels
             }
             catch (Exception ex)
             {
-                this.Logger.Log("Unable to export file to excel format" + ex.Message, LogType.Serious);
+                this.Logger.Log("Unable to export file to excel format" + ex.Message, LogType.Error);
                 System.Windows.Forms.MessageBox.Show("Failed to Export file", "Export Unsuccessful");
             }
             finally

@@ -33,7 +33,7 @@ namespace Meldetra.Client.ViewModels
             // off the UI thread and ends by updating bound UI state.
             System.Windows.Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
             {
-                Logger.Log($"JSON Respose from Analytics Server: {analyticsType}", LogType.Info);
+                Logger.Log($"JSON Respose from Analytics Server: {analyticsType}", LogType.Information);
 
                 //Converting analytics response event json string to appropriate objet
                 var sdEvent = AnalyticsEventFactory.GetEventObject(analyticsType, analyticsEvent) as SocialDistanceEvent;

@@ -33,7 +33,7 @@ namespace Meldetra.Client.ViewModels
             // the UI thread and the handler updates the UI.
             System.Windows.Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
             {
-                Logger.Log($"JSON Respose from Analytics Server: {analyticsType}", LogType.Info);
+                Logger.Log($"JSON Respose from Analytics Server: {analyticsType}", LogType.Information);
 
                 //Converting analytics response event json string to appropriate objet
                 var svdEvent = AnalyticsEventFactory.GetEventObject(analyticsType, analyticsEvent) as SpeedViolationEvent;

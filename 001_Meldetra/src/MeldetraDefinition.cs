@@ -32,7 +32,7 @@ namespace Meldetra
         private ILogger Logger { get; set; }
         internal Config Config;
         internal CameraSettings CameraSettings;
-        private const string ConfigFile = "C:\\Program Files\\Milestone\\MIPPlugins\\Meldetra\\config.json";
+        internal const string ConfigFile = "C:\\Program Files\\Milestone\\MIPPlugins\\Meldetra\\config.json";
 
         #region kind
         internal static readonly Guid MeldetraKind = Guid.NewGuid();

@@ -36,7 +36,7 @@ namespace Meldetra.Client.Views
         public MeldetraCameraMaskedView()
         {
             InitializeComponent();
-            Logger = LogManager.GetLogger(LoggerType.FileLogger);
+            Logger = LogManager.GetLogger(LoggerType.File);
             _viewModel = this.DataContext as MeldetraCameraMaskedViewModel;
             // The event handler is attached here and never removed in the code shown.
             _viewModel.BookMarkEvent += CreateBookMark;

@@ -27,7 +27,7 @@ namespace Meldetra.Client.Views
         public MeldetraCrowdingView()
         {
             InitializeComponent();
-            Logger = LogManager.GetLogger(LoggerType.ROLLING_FILE);
+            Logger = LogManager.GetLogger(LoggerType.File);
             // The view model comes from the DataContext set in the XAML, which InitializeComponent
             // must create first; the fields below read from it.
             _viewModel = DataContext as MeldetraCrowdingViewModel;

@@ -42,7 +42,7 @@ namespace Meldetra.Client.Views
         public MeldetraObjectDetectionView()
         {
             InitializeComponent();
-            Logger = LogManager.GetLogger(LoggerType.Client);
+            Logger = LogManager.GetLogger(LoggerType.File);
             _viewModel = DataContext as MeldetraObjectDetectionViewModel;
             _viewModel.BookMarkEvent += CreateBookMark;
             _cameraSettings = _viewModel.CameraSettings;

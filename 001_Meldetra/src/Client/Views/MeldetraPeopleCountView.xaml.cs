@@ -42,7 +42,7 @@ namespace Meldetra.Client.Views
         public MeldetraPeopleCountView()
         {
             InitializeComponent();
-            Logger = LogManager.GetLogger(LoggerType.Client);
+            Logger = LogManager.GetLogger(LoggerType.File);
             _viewModel = DataContext as MeldetraPeopleCountViewModel;
             _viewModel.BookMarkEvent += CreateBookMark;
             _cameraSettings = _viewModel.CameraSettings;

@@ -60,7 +60,7 @@ namespace Meldetra.Client.Views
         public MeldetraRedLightViolationView()
         {
             InitializeComponent();
-            Logger = LogManager.GetLogger(LoggerType.Client);
+            Logger = LogManager.GetLogger(LoggerType.File);
 
             // The view model comes from the DataContext declared in the XAML, so
             // InitializeComponent must run first; before it, DataContext is still null.

@@ -1,4 +1,5 @@
 using Meldetra.Client.ViewModels;
+using System.Linq;
 using System.Windows.Controls;
 using VideoOS.Platform.Client;
 
@@ -17,6 +18,7 @@ namespace Meldetra.Models.Views
         {
             InitializeComponent();
             _viewModel = this.DataContext as MeldetraConfigViewModel;
+            SelectConfiguredAnalyticsTypes();
         }
 
         #region Public Methods
@@ -33,6 +35,22 @@ namespace Meldetra.Models.Views
         #endregion Public Methods
 
         public override bool ShowToolbar => false;
+
+        /// <summary>
+        /// Selects the configured types in the ListBox. Each added item raises SelectionChanged,
+        /// which rewrites the view model's list, so the list is copied first.
+        /// </summary>
+        private void SelectConfiguredAnalyticsTypes()
+        {
+            var configuredTypes = _viewModel.SelectedAnalyticsTypeFromConfig.ToList();
+            foreach (string item in AvailableAnalyticsType.Items)
+            {
+                if (configuredTypes.Contains(item))
+                {
+                    AvailableAnalyticsType.SelectedItems.Add(item);
+                }
+            }
+        }
 
         /// <summary>
         /// Rebuilds the view model's list from every selected item on each change, so it always

@@ -60,7 +60,7 @@ namespace Meldetra.Services.MQTT
         {
             get
             {
-                return _clientToUniqueTopicMap.Count > 0 && _cameraConfiguration.Count > 0;
+                return _clientToUniqueTopicMap.Count > 0 && _cameraConfiguration != null && _cameraConfiguration.Count > 0;
             }
         }
 

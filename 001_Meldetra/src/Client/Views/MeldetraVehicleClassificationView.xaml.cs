@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Controls;
+using Meldetra.Client.ViewModels;
+using Meldetra.Logger;
+using Meldetra.Models;
+using Meldetra.Models.Events;
+using Meldetra.Utilities;
+using VideoOS.Platform.Client;
+
+namespace Meldetra.Client.Views
+{
+    /// <summary>
+    /// Live feeds of the vehicle classification cameras and the recent vehicle classification events.
+    /// </summary>
+    public partial class MeldetraVehicleClassificationView : ViewItemWpfUserControl
+    {
+        /// <summary>
+        /// Maximum number of live feed panels supported on the view.
+        /// </summary>
+        private const int NoOfLiveFeedPanels = 4;
+
+        private readonly Dictionary<string, ImageViewerWpfControl> _cameraStatus;
+
+        private readonly CameraSettings _cameraSettings;
+
+        private readonly List<StackPanel> _liveFeedPanels;
+
+        private MeldetraVehicleClassificationViewModel _viewModel;
+
+        private ILogger Logger { get; }
+
+        /// <summary>
+        /// Cleared after the first Init, so later calls do not add the cameras again.
+        /// </summary>
+        private bool _isInitializing = true;
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public MeldetraVehicleClassificationView()
+        {
+            InitializeComponent();
+            Logger = LogManager.GetLogger(LoggerType.File);
+
+            // The view model is the DataContext created by InitializeComponent.
+            _viewModel = DataContext as MeldetraVehicleClassificationViewModel;
+            _viewModel.BookMarkEvent += CreateBookMark;
+
+            _cameraSettings = _viewModel.CameraSettings;
+            _cameraStatus = new Dictionary<string, ImageViewerWpfControl>();
+            _liveFeedPanels = new List<StackPanel> { cameraOneFeed, cameraTwoFeed, cameraThreeFeed, cameraFourFeed };
+        }
+
+        /// <summary>
+        /// Initializes the view.
+        /// </summary>
+        public override void Init() => AddCamerasToView();
+
+        /// <summary>
+        /// Sets cameras on the view for which vehicle classification is enabled, at most one per panel.
+        /// </summary>
+        private void AddCamerasToView()
+        {
+            if (_isInitializing)
+            {
+                if (_cameraSettings != null)
+                {
+                    if (_cameraSettings.AnalyticsCameras != null && _cameraSettings.AnalyticsCameras.Count > 0)
+                    {
+                        List<Camera> cameras =
+                            _cameraSettings.AnalyticsCameras.Where(c => c.AnalyticsEnabled.Contains("VEHICLECLASSIFICATION", StringComparer.OrdinalIgnoreCase))
+                                .ToList();
+                        if (cameras != null && cameras.Count > 0)
+                        {
+                            for (int i = 0, count = cameras.Count < NoOfLiveFeedPanels ? cameras.Count : NoOfLiveFeedPanels;
+                                i < count;
+                                i++)
+                            {
+                                UIHelper.AddCamera(_liveFeedPanels[i], new ImageViewerWpfControl(), cameras[i].FQID, _cameraStatus);
+                            }
+                        }
+                    }
+                }
+
+                _isInitializing = false;
+
+                Logger.Log("Cameras added ");
+            }
+        }
+
+        /// <summary>
+        /// Creates a bookmark for a vehicle classification event on the camera it came from.
+        /// </summary>
+        /// <param name="cameraName">Name of the camera for which the event occurred.</param>
+        /// <param name="eventObject">The VehicleClassificationEvent that occurred.</param>
+        private void CreateBookMark(string cameraName, object eventObject)
+        {
+            if (_cameraSettings?.AnalyticsCameras != null && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
+            {
+                var analyticsEvent = eventObject as VehicleClassificationEvent;
+                if (analyticsEvent == null)
+                {
+                    return;
+                }
+
+                string description = $"Vehicle classified at {analyticsEvent.DateTime}";
+                UIHelper.CreateBookMark(_cameraSettings.AnalyticsCameras.FirstOrDefault(c => c.Name.Equals(cameraName)),
+                    Logger, "Meldetra VEHICLECLASSIFICATION Event", description);
+            }
+        }
+
+        /// <summary>
+        /// Custom property to hide/show the tool bar.
+        /// </summary>
+        public override bool ShowToolbar => false;
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using Meldetra.Models;
+using Meldetra.Services.MQTT;
+using MQTTnet;
+using MQTTnet.Client.Options;
+using MQTTnet.Extensions.ManagedClient;
+using Xunit;
+
+namespace Meldetra.Tests
+{
+    /// <summary>
+    /// Runs against the broker on 127.0.0.1:1883 that .ci/run starts; a second client plays the
+    /// edge device.
+    /// </summary>
+    public class MqttServiceTests
+    {
+        private const string CameraConfig = "{\"cameraconfig\":[{\"id\":\"1\",\"name\":\"cam1\",\"ip_address\":\"127.0.0.1\",\"analytics_details\":[{\"type\":\"LPR\",\"topic\":\"meldetra/cam1/lpr\"},{\"type\":\"FR\",\"topic\":\"meldetra/cam1/fr\"}]}]}";
+
+        /// <summary>
+        /// The device answers the first request for its configuration only, so a device left
+        /// connected by an earlier test does not answer a later test's service.
+        /// </summary>
+        private static IManagedMqttClient StartEdgeDevice(string configReply)
+        {
+            var answered = 0;
+            var device = new MqttFactory().CreateManagedMqttClient();
+            device.StartAsync(new ManagedMqttClientOptionsBuilder()
+                .WithAutoReconnectDelay(TimeSpan.FromSeconds(1))
+                .WithClientOptions(new MqttClientOptionsBuilder().WithClientId("edge-" + Guid.NewGuid()).WithTcpServer("127.0.0.1", 1883).Build())
+                .Build());
+            device.SubscribeAsync("meldetra/getconfig");
+            device.UseApplicationMessageReceivedHandler(e =>
+            {
+                if (Interlocked.Exchange(ref answered, 1) == 0)
+                {
+                    device.PublishAsync("meldetra/config", configReply);
+                }
+            });
+            return device;
+        }
+
+        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Thread.Sleep(50);
+            }
+            return condition();
+        }
+
+        private static MQTTService ConnectService()
+        {
+            return new MQTTService(new List<EdgeDevice> { new EdgeDevice { IPAddress = "127.0.0.1", Port = 1883, Username = "operator", Password = "secret" } });
+        }
+
+        [Fact]
+        public void EventsOnTheDevicesSubscribedTopicsArriveWithItsAddressUntilUnsubscribed()
+        {
+            var device = StartEdgeDevice(CameraConfig);
+            Thread.Sleep(500);
+            var service = ConnectService();
+
+            Assert.True(WaitFor(() => service.IsReady));
+            Assert.Equal("cam1", service.PixCameraListFromEdgeDevices[0].Name);
+            Assert.Equal("operator", service.EdgeDevicesInfo[0].UserName);
+            Assert.Equal(1883, service.EdgeDevicesInfo[0].Port);
+
+            var received = new BlockingCollection<string[]>();
+            service.AnalyticsEventOccurred += (topic, payload, ip) => received.Add(new[] { topic, payload, ip });
+            service.SubscribeToTopic("LPR");
+            Assert.True(WaitFor(() =>
+            {
+                device.PublishAsync("meldetra/cam1/lpr", "{\"plate\":\"KA01\"}");
+                return received.TryTake(out _, 200);
+            }));
+
+            device.PublishAsync("meldetra/cam2/lpr", "{\"plate\":\"outside\"}");
+            device.PublishAsync("meldetra/cam1/fr", "{\"name\":\"not subscribed\"}");
+            device.PublishAsync("meldetra/cam1/lpr", "{\"plate\":\"KA02\"}");
+            Assert.True(received.TryTake(out var delivered, 5000));
+            Assert.Equal(new[] { "meldetra/cam1/lpr", "{\"plate\":\"KA02\"}", "127.0.0.1" }, delivered);
+            Assert.False(received.TryTake(out _, 500));
+
+            service.UnSubscribeFromTopic("LPR");
+            Thread.Sleep(500);
+            device.PublishAsync("meldetra/cam1/lpr", "{\"plate\":\"KA03\"}");
+            Assert.False(received.TryTake(out _, 1500));
+        }
+
+        [Fact]
+        public void AConfigReplyWithoutCamerasLeavesTheServiceNotReady()
+        {
+            StartEdgeDevice("{\"status\":\"booting\"}");
+            Thread.Sleep(500);
+            var service = ConnectService();
+
+            Assert.True(WaitFor(() => service.EdgeDevicesInfo.Count > 0));
+            Assert.False(service.IsReady);
+        }
+    }
+}

@@ -41,17 +41,20 @@ case "$command" in
     serve)
         [ $# -eq 2 ] || usage
         # One output line per request, whatever the request's payload holds.
-        coproc SUB { exec mosquitto_sub "${broker[@]}" -t meldetra/getconfig -F '%t'; }
-        trap 'kill "$SUB_PID" 2>/dev/null' EXIT
+        exec {requests}< <(exec mosquitto_sub "${broker[@]}" -t meldetra/getconfig -F '%t')
+        sub_pid=$!
+        trap 'kill "$sub_pid" 2>/dev/null' EXIT
         trap 'exit 0' INT TERM
         echo "edge-device: serving $file on $host:$port" >&2
-        while read -r -u "${SUB[0]}" _; do
+        while read -r -u "$requests" _; do
             if mosquitto_pub "${broker[@]}" -t meldetra/config -f "$file"; then
                 echo "edge-device: sent configuration" >&2
             else
                 echo "edge-device: sending the configuration failed" >&2
             fi
         done
+        # mosquitto_sub ends by itself only when it cannot connect; pass on its exit status.
+        wait "$sub_pid"
         ;;
     publish)
         [ $# -eq 3 ] || usage

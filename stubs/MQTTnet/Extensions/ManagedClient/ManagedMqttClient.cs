@@ -176,7 +176,7 @@ namespace MQTTnet.Extensions.ManagedClient
                 }
                 catch (Exception ex)
                 {
-                    Trace.WriteLine("MQTT: connecting failed: " + ex.Message);
+                    Trace.WriteLine("MQTT: connecting failed: " + ex.GetBaseException().Message);
                 }
                 finally
                 {

@@ -73,13 +73,9 @@ namespace Meldetra.Client.Views
         /// </summary>
         private void CreateBookMark(string cameraName, object eventObject)
         {
-            if (_cameraSettings?.AnalyticsCameras != null && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
+            if (_cameraSettings.AnalyticsCameras.Count > 0 && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
             {
                 var lprEvent = eventObject as LPREvent;
-                if (lprEvent == null)
-                {
-                    return;
-                }
                 string bookmarkDescription = $"Vehicle {lprEvent.VehicleNumber} at {lprEvent.DateTime}";
                 UIHelper.CreateBookMark(_cameraSettings.AnalyticsCameras.FirstOrDefault(c => c.Name.Equals(cameraName)),
                     Logger,

@@ -97,13 +97,9 @@ namespace Meldetra.Client.Views
         /// <param name="eventObject">The SpeedViolationEvent that occurred.</param>
         private void CreateBookMark(string cameraName, object eventObject)
         {
-            if (_cameraSettings?.AnalyticsCameras != null && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
+            if (_cameraSettings.AnalyticsCameras.Count > 0 && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
             {
                 var analyticsEvent = eventObject as SpeedViolationEvent;
-                if (analyticsEvent == null)
-                {
-                    return;
-                }
 
                 string description = $"Speed violation at {analyticsEvent.DateTime}";
                 UIHelper.CreateBookMark(_cameraSettings.AnalyticsCameras.FirstOrDefault(c => c.Name.Equals(cameraName)),

@@ -97,13 +97,9 @@ namespace Meldetra.Client.Views
         /// <param name="eventObject">The ThermalEvent that occurred.</param>
         private void CreateBookMark(string cameraName, object eventObject)
         {
-            if (_cameraSettings?.AnalyticsCameras != null && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
+            if (_cameraSettings.AnalyticsCameras.Count > 0 && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
             {
                 var analyticsEvent = eventObject as ThermalEvent;
-                if (analyticsEvent == null)
-                {
-                    return;
-                }
 
                 string description = $"Thermal alert at {analyticsEvent.DateTime}";
                 UIHelper.CreateBookMark(_cameraSettings.AnalyticsCameras.FirstOrDefault(c => c.Name.Equals(cameraName)),

@@ -97,13 +97,9 @@ namespace Meldetra.Client.Views
         /// <param name="eventObject">The VehicleCountEvent that occurred.</param>
         private void CreateBookMark(string cameraName, object eventObject)
         {
-            if (_cameraSettings?.AnalyticsCameras != null && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
+            if (_cameraSettings.AnalyticsCameras.Count > 0 && _cameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(cameraName)))
             {
                 var analyticsEvent = eventObject as VehicleCountEvent;
-                if (analyticsEvent == null)
-                {
-                    return;
-                }
 
                 string description = $"Vehicle counted at {analyticsEvent.DateTime}";
                 UIHelper.CreateBookMark(_cameraSettings.AnalyticsCameras.FirstOrDefault(c => c.Name.Equals(cameraName)),

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
+using System.Text;
 using System.Threading;
 using Meldetra.Models;
 using Meldetra.Services.MQTT;
@@ -20,26 +22,41 @@ namespace Meldetra.Tests
     {
         private const string CameraConfig = "{\"cameraconfig\":[{\"id\":\"1\",\"name\":\"cam1\",\"ip_address\":\"127.0.0.1\",\"analytics_details\":[{\"type\":\"LPR\",\"topic\":\"meldetra/cam1/lpr\"},{\"type\":\"FR\",\"topic\":\"meldetra/cam1/fr\"}]}]}";
 
+        private const string Probe = "probe ";
+
         /// <summary>
         /// The device answers the first request for its configuration only, so a device left
-        /// connected by an earlier test does not answer a later test's service.
+        /// connected by an earlier test does not answer a later test's service. It returns once its
+        /// own probe on the request topic has come back, so a service's request is not lost.
         /// </summary>
-        private static IManagedMqttClient StartEdgeDevice(string configReply)
+        private static IManagedMqttClient StartEdgeDevice(string configReply, int port = 1883)
         {
             var answered = 0;
+            var probe = Probe + Guid.NewGuid();
+            var listening = new ManualResetEventSlim();
             var device = new MqttFactory().CreateManagedMqttClient();
-            device.StartAsync(new ManagedMqttClientOptionsBuilder()
-                .WithAutoReconnectDelay(TimeSpan.FromSeconds(1))
-                .WithClientOptions(new MqttClientOptionsBuilder().WithClientId("edge-" + Guid.NewGuid()).WithTcpServer("127.0.0.1", 1883).Build())
-                .Build());
-            device.SubscribeAsync("meldetra/getconfig");
             device.UseApplicationMessageReceivedHandler(e =>
             {
-                if (Interlocked.Exchange(ref answered, 1) == 0)
+                var request = Encoding.UTF8.GetString(e.ApplicationMessage.Payload);
+                if (request == probe)
+                {
+                    listening.Set();
+                }
+                else if (!request.StartsWith(Probe) && Interlocked.Exchange(ref answered, 1) == 0)
                 {
                     device.PublishAsync("meldetra/config", configReply);
                 }
             });
+            device.StartAsync(new ManagedMqttClientOptionsBuilder()
+                .WithAutoReconnectDelay(TimeSpan.FromSeconds(1))
+                .WithClientOptions(new MqttClientOptionsBuilder().WithClientId("edge-" + Guid.NewGuid()).WithTcpServer("127.0.0.1", port).Build())
+                .Build());
+            device.SubscribeAsync("meldetra/getconfig");
+            Assert.True(WaitFor(() =>
+            {
+                device.PublishAsync("meldetra/getconfig", probe);
+                return listening.Wait(200);
+            }));
             return device;
         }
 
@@ -53,16 +70,15 @@ namespace Meldetra.Tests
             return condition();
         }
 
-        private static MQTTService ConnectService()
+        private static MQTTService ConnectService(params int[] ports)
         {
-            return new MQTTService(new List<EdgeDevice> { new EdgeDevice { IPAddress = "127.0.0.1", Port = 1883, Username = "operator", Password = "secret" } });
+            return new MQTTService(ports.DefaultIfEmpty(1883).Select(port => new EdgeDevice { IPAddress = "127.0.0.1", Port = port, Username = "operator", Password = "secret" }).ToList());
         }
 
         [Fact]
         public void EventsOnTheDevicesSubscribedTopicsArriveWithItsAddressUntilUnsubscribed()
         {
             var device = StartEdgeDevice(CameraConfig);
-            Thread.Sleep(500);
             var service = ConnectService();
 
             Assert.True(WaitFor(() => service.IsReady));
@@ -96,11 +112,26 @@ namespace Meldetra.Tests
         public void AConfigReplyWithoutCamerasLeavesTheServiceNotReady()
         {
             StartEdgeDevice("{\"status\":\"booting\"}");
-            Thread.Sleep(500);
             var service = ConnectService();
 
             Assert.True(WaitFor(() => service.EdgeDevicesInfo.Count > 0));
             Assert.False(service.IsReady);
+        }
+
+        [Fact]
+        public void TheCamerasOfEveryDeviceThatHasAnsweredAreKeptOnceEach()
+        {
+            var first = StartEdgeDevice(CameraConfig.Replace("}]}]}", "}]},{\"id\":\"2\",\"name\":\"cam2\",\"ip_address\":\"127.0.0.2\",\"analytics_details\":[]}]}"));
+            StartEdgeDevice(CameraConfig.Replace("cam1", "cam3"), 1884);
+            var service = ConnectService(1883, 1884);
+
+            Assert.True(WaitFor(() => service.EdgeDevicesInfo.Count == 2));
+            Assert.Equal(new[] { "cam1", "cam2", "cam3" }, service.PixCameraListFromEdgeDevices.Select(camera => camera.Name).OrderBy(name => name));
+            Assert.True(service.IsReady);
+
+            first.PublishAsync("meldetra/config", CameraConfig);
+            Assert.True(WaitFor(() => service.EdgeDevicesInfo.Count == 3));
+            Assert.Equal(new[] { "cam1", "cam3" }, service.PixCameraListFromEdgeDevices.Select(camera => camera.Name).OrderBy(name => name));
         }
     }
 }

@@ -42,10 +42,11 @@ namespace Meldetra.Services.MQTT
         private readonly Dictionary<IManagedMqttClient, HashSet<string>> _clientToUniqueTopicMap;
         private readonly Dictionary<IManagedMqttClient, EdgeDevice> _clientToEdgeDeviceMap;
         /// <summary>
-        /// This is replaced by the most recent config message, so it holds only the last device's
-        /// cameras and is not merged across devices.
+        /// The cameras of every device that has answered; a device's newer config message
+        /// replaces that device's earlier cameras.
         /// </summary>
         private List<Cameraconfig> _cameraConfiguration;
+        private readonly Dictionary<IManagedMqttClient, List<Cameraconfig>> _clientToCameraConfigurationMap;
         public List<Cameraconfig> PixCameraListFromEdgeDevices
         {
             get
@@ -77,6 +78,7 @@ namespace Meldetra.Services.MQTT
             _cameraConfiguration = new List<Cameraconfig>();
             _clientToUniqueTopicMap = new Dictionary<IManagedMqttClient, HashSet<string>>();
             _clientToEdgeDeviceMap = new Dictionary<IManagedMqttClient, EdgeDevice>();
+            _clientToCameraConfigurationMap = new Dictionary<IManagedMqttClient, List<Cameraconfig>>();
             EdgeDevicesInfo = new List<AnalyticsConfigurationFromMQTT>();
 
             ConnectToAllEdgeDevices();
@@ -159,7 +161,11 @@ namespace Meldetra.Services.MQTT
             // of topics to accept.
             if (topic == configTopic)
             {
-                AnalyticsCameraListRecieved(mqttClient, payLoad);
+                // Each device's client delivers on its own thread.
+                lock (_clientToCameraConfigurationMap)
+                {
+                    AnalyticsCameraListRecieved(mqttClient, payLoad);
+                }
                 return;
             }
 
@@ -186,13 +192,14 @@ namespace Meldetra.Services.MQTT
                 analyticsConfig.Port = edgeDevice.Port;
                 EdgeDevicesInfo.Add(analyticsConfig);
             }
-            _cameraConfiguration = analyticsConfig.Cameraconfigs;
-            if (_cameraConfiguration == null || _cameraConfiguration.Count == 0)
+            _clientToCameraConfigurationMap[mqttClient] = analyticsConfig.Cameraconfigs ?? new List<Cameraconfig>();
+            _cameraConfiguration = _clientToCameraConfigurationMap.Values.SelectMany(cameras => cameras).ToList();
+            if (analyticsConfig.Cameraconfigs == null || analyticsConfig.Cameraconfigs.Count == 0)
             {
                 return;
             }
 
-            foreach (var camera in _cameraConfiguration)
+            foreach (var camera in analyticsConfig.Cameraconfigs)
             {
                 // A camera with null AnalyticsDetails throws here.
                 foreach (var analyticsDetail in camera.AnalyticsDetails)

@@ -75,8 +75,6 @@ namespace Meldetra.Client.ViewModels
                     if (CameraSettings.AnalyticsCameras.Any(c => c.Name.Equals(_cameraName)))
                     {
                         var camera = CameraSettings.AnalyticsCameras.FirstOrDefault(c => c.Name.Equals(_cameraName));
-                        // The IP address is set on the MQTT object only; it is not copied into the
-                        // CrowdingEvent below.
                         crowdingDetails.IPAddress = camera.IpAddress;
                     }
                 }
@@ -99,7 +97,10 @@ namespace Meldetra.Client.ViewModels
                     RelativeImagePath = crowdingDetails.RelativeImagePath,
                     Name = crowdingDetails.CrowdingDetails.Count>0? crowdingDetails.CrowdingDetails[0].Name:null,
                     Status = crowdingDetails.CrowdingDetails.Count>0? crowdingDetails.CrowdingDetails[0].Status:0,
-                    DateTime = crowdingDetails.DateTime
+                    DateTime = crowdingDetails.DateTime,
+                    CameraName = crowdingDetails.CameraName,
+                    IPAddress = crowdingDetails.IPAddress,
+                    EventType = crowdingDetails.EventType
                 };
                 using (var db = _dBService.GetDbContext())
                 {

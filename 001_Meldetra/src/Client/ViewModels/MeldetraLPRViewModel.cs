@@ -146,9 +146,9 @@ namespace Meldetra.Client.ViewModels
         {
             try
             {
-                // At capacity the last item is dropped first, so the insert below keeps the count
-                // at MaxEvents.
-                if (RecentEvents.Count == MaxEvents)
+                // At capacity the last item is dropped first when an event is inserted below, so
+                // the count stays at MaxEvents; a duplicate replaced in place drops nothing.
+                if (RecentEvents.Count == MaxEvents && (!isDuplicate || !RecentEvents.Any(e => e.VehicleId == newEvent.VehicleId)))
                 {
                     RecentEvents.RemoveAt(MaxEvents - 1);
                 }

@@ -97,6 +97,11 @@ namespace Meldetra.Client.Views
             }
         }
 
+        public override void Close()
+        {
+            _viewModel.Dispose();
+        }
+
         public override bool ShowToolbar => false;
     }
 }

@@ -74,10 +74,10 @@ namespace Meldetra.Client.Views
                 if (_cameraSettings != null && _cameraSettings.AnalyticsCameras != null &&
                     _cameraSettings.AnalyticsCameras.Count > 0)
                 {
-                    // Keeps cameras whose AnalyticsEnabled lists OBJECTS_DETECTION in any letter
+                    // Keeps cameras whose AnalyticsEnabled lists OBJECTS in any letter
                     // case. Their order in AnalyticsCameras decides which panels they fill.
                     var meldetraHomeCameras = _cameraSettings.AnalyticsCameras.Where(c =>
-                        c.AnalyticsEnabled.Contains("OBJECTS_DETECTION", System.StringComparer.OrdinalIgnoreCase)).ToList();
+                        c.AnalyticsEnabled.Contains("OBJECTS", System.StringComparer.OrdinalIgnoreCase)).ToList();
                     if (meldetraHomeCameras != null && meldetraHomeCameras.Count > 0)
                     {
                         // Example: 6 matching cameras gives 4, and the last 2 are not shown. 3
@@ -109,8 +109,13 @@ namespace Meldetra.Client.Views
                 var objectDetectionEvent = eventObject as ObjectDetectionEvent;
                 var txt = $"Object detected at {objectDetectionEvent.DateTime}";
                 UIHelper.CreateBookMark(_cameraSettings.AnalyticsCameras
-                    .FirstOrDefault(c => c.Name.Equals(cameraName)), Logger, "Meldetra OBJECTS_DETECTION Event", txt);
+                    .FirstOrDefault(c => c.Name.Equals(cameraName)), Logger, "Meldetra OBJECTS Event", txt);
             }
+        }
+
+        public override void Close()
+        {
+            _viewModel.Dispose();
         }
 
         public override bool ShowToolbar => false;

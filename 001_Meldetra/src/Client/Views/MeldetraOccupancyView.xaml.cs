@@ -114,6 +114,11 @@ namespace Meldetra.Client.Views
             }
         }
 
+        public override void Close()
+        {
+            _viewModel.Dispose();
+        }
+
         public override bool ShowToolbar => false;
     }
 }

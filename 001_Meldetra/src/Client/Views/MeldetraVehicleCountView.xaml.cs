@@ -110,6 +110,11 @@ namespace Meldetra.Client.Views
         /// <summary>
         /// Custom property to hide/show the tool bar.
         /// </summary>
+        public override void Close()
+        {
+            _viewModel.Dispose();
+        }
+
         public override bool ShowToolbar => false;
     }
 }

@@ -160,7 +160,7 @@ namespace Meldetra.Services
         /// <summary>
         /// The type string must match a case exactly, including case and underscores, for example
         /// "LINE_CROSSING". Any other string, or null, returns 0, the same as a known type with no
-        /// rows. No case covers RedLightViolationEvents, so that kind always counts as 0.
+        /// rows.
         /// </summary>
         public int GetSelectedAnalyticEventsCount(DateTime fromDate, DateTime toDate, string selectedAnalyticType)
         {
@@ -204,6 +204,9 @@ namespace Meldetra.Services
                     break;
                 case "PEOPLECOUNT":
                     selAnalyticCount = GetDbContext().PeopleCountEvents.Where(e => e.DateTime >= fromDate && e.DateTime <= toDate).Count();
+                    break;
+                case "RLVD":
+                    selAnalyticCount = GetDbContext().RedLightViolationEvents.Where(e => e.DateTime >= fromDate && e.DateTime <= toDate).Count();
                     break;
                 case "SOCIALDISTANCEMONITORING":
                     selAnalyticCount = GetDbContext().SocialDistanceEvents.Where(e => e.DateTime >= fromDate && e.DateTime <= toDate).Count();

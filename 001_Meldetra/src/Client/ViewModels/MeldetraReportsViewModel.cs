@@ -81,9 +81,9 @@ namespace Meldetra.Client.ViewModels
                 _selectedFromHours = value;
                 RaisePropertyChanged(nameof(SelectedFromHours));
 
-                // "00" is skipped because the date setter has already set midnight; picking "00"
-                // back after another hour leaves the earlier hour in SelectedFromDateTime.
-                if (SelectedFromHours != "00")
+                // "00" is skipped only while the range start is still the date itself, as the date
+                // setter left it; "00" picked back after another hour rebuilds it.
+                if (SelectedFromHours != "00" || SelectedFromDateTime != SelectedFromDate)
                 {
                     // Builds text such as "2024-03-05 14:30" from the date and both pickers, then
                     // parses it back into the range start.
@@ -109,9 +109,9 @@ namespace Meldetra.Client.ViewModels
                 _selectedFromMinutes = value;
                 RaisePropertyChanged(nameof(SelectedFromMinutes));
 
-                // "00" is skipped here as in the hours setter, so choosing ":00" after ":15" keeps
-                // ":15" in SelectedFromDateTime.
-                if (SelectedFromMinutes != "00")
+                // The same rule as in the hours setter, so choosing ":00" after ":15" sets
+                // ":00" in SelectedFromDateTime.
+                if (SelectedFromMinutes != "00" || SelectedFromDateTime != SelectedFromDate)
                 {
                     StringBuilder temp = new StringBuilder(SelectedFromDate.ToString("yyyy-MM-dd"))
                         .Append(" " + SelectedFromHours)
@@ -163,8 +163,9 @@ namespace Meldetra.Client.ViewModels
                 _selectedToHours = value;
                 RaisePropertyChanged(nameof(SelectedToHours));
 
-                // Same rule as the start: a "00" hour does not rewrite SelectedToDateTime.
-                if (SelectedToHours != "00")
+                // Same rule as the start: a "00" hour does not rewrite SelectedToDateTime while it
+                // is still the end date itself, which keeps the constructor's end at the current time.
+                if (SelectedToHours != "00" || SelectedToDateTime != SelectedToDate)
                 {
                     StringBuilder temp = new StringBuilder(SelectedToDate.ToString("yyyy-MM-dd"))
                         .Append(" " + SelectedToHours)
@@ -185,9 +186,9 @@ namespace Meldetra.Client.ViewModels
                 _selectedToMinutes = value;
                 RaisePropertyChanged(nameof(SelectedToMinutes));
 
-                // A "00" minute does not rewrite SelectedToDateTime, so an earlier minute stays in
-                // effect.
-                if (SelectedToMinutes != "00")
+                // A "00" minute does not rewrite SelectedToDateTime while it is still the end date
+                // itself; after another minute it does.
+                if (SelectedToMinutes != "00" || SelectedToDateTime != SelectedToDate)
                 {
                     StringBuilder temp = new StringBuilder(SelectedToDate.ToString("yyyy-MM-dd"))
                         .Append(" " + SelectedToHours)

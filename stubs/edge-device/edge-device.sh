@@ -6,14 +6,15 @@
 # Usage:
 #   edge-device.sh [-h host] [-p port] [-u user -P pass] serve cameras.json
 #       Publishes cameras.json on meldetra/config each time a message arrives on
-#       meldetra/getconfig. Runs until killed.
+#       meldetra/getconfig, and serves the event images under www/ over HTTP on
+#       port 80 (python3 -m http.server), as http://<device>/static/... Runs until killed.
 #   edge-device.sh [-h host] [-p port] [-u user -P pass] publish event.json topic
 #       Publishes event.json once on the topic, e.g. meldetra/cam1/lpr.
 # The broker defaults to 127.0.0.1:1883.
 set -eu
 
 usage() {
-    sed -n '6,12s/^# \{0,1\}//p' "$0" >&2
+    sed -n '6,13s/^# \{0,1\}//p' "$0" >&2
     exit 2
 }
 
@@ -40,10 +41,13 @@ file=$2
 case "$command" in
     serve)
         [ $# -eq 2 ] || usage
+        # The plug-in downloads an LPR event's images from the device on port 80.
+        python3 -m http.server 80 --directory "$(dirname "$0")/www" >/dev/null &
+        http_pid=$!
         # One output line per request, whatever the request's payload holds.
         exec {requests}< <(exec mosquitto_sub "${broker[@]}" -t meldetra/getconfig -F '%t')
         sub_pid=$!
-        trap 'kill "$sub_pid" 2>/dev/null' EXIT
+        trap 'kill "$sub_pid" "$http_pid" 2>/dev/null' EXIT
         trap 'exit 0' INT TERM
         echo "edge-device: serving $file on $host:$port" >&2
         while read -r -u "$requests" _; do

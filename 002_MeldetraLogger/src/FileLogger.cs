@@ -26,7 +26,7 @@ namespace Meldetra.Logger
         }
         /// <summary>
         /// Any failure, including a missing config file, only shows a dialog and leaves LogFilePath
-        /// null.
+        /// null; the logger then writes nothing.
         /// </summary>
         private void CreateLog()
         {
@@ -58,11 +58,11 @@ namespace Meldetra.Logger
                 if (_currentFile == null || long.Parse(config.FileSize) < _currentFile.Length)
                 {
                     // The name has only 12-hour time without minutes' date, so two rollovers in
-                    // the same minute reuse the same name.
+                    // the same minute reuse the same name; that file is opened, not emptied.
                     fileName = config.FileName + "_" + DateTime.Now.ToString("hh-mm-tt") + ".txt";
                     filePath = config.FilePath + "\\" + fileName;
                     // Dispose releases the handle so the StreamWriter below can open the file.
-                    File.Create(filePath).Dispose();
+                    File.Open(filePath, FileMode.OpenOrCreate).Dispose();
                     LogFilePath = filePath;
                 }
                 else
@@ -99,10 +99,14 @@ namespace Meldetra.Logger
                 systemTime = DateTime.Parse(systemTime.ToString());
                 var appendingTime = systemTime.ToString() + " " + DateTime.Now.ToString("tt", CultureInfo.InvariantCulture);
 
-                using (TextWriter writer = new StreamWriter(LogFilePath, true))
+                // Without a log file, which CreateLog has already reported, nothing is written.
+                if (LogFilePath != null)
                 {
-                    // Example line: "05/03/2024 14:02:11 PM:Error::Main.cs_Load:(42):text".
-                    writer.WriteLine("{0}:{1}::{2}_{3}:({4}):{5}", appendingTime, type, Path.GetFileName(sourceFilePath), methodName, sourceLineNumber, text);
+                    using (TextWriter writer = new StreamWriter(LogFilePath, true))
+                    {
+                        // Example line: "05/03/2024 14:02:11 PM:Error::Main.cs_Load:(42):text".
+                        writer.WriteLine("{0}:{1}::{2}_{3}:({4}):{5}", appendingTime, type, Path.GetFileName(sourceFilePath), methodName, sourceLineNumber, text);
+                    }
                 }
                 // The dialog is shown at most once per logger instance, whatever the level.
                 if (showToUser && isShowingMessage == false)
@@ -125,6 +129,10 @@ namespace Meldetra.Logger
 
         public void AppendClosingLines()
         {
+            if (LogFilePath == null)
+            {
+                return;
+            }
             using (TextWriter writer = new StreamWriter(LogFilePath, true))
             {
                 writer.WriteLine(Environment.NewLine);

@@ -19,10 +19,10 @@ namespace Meldetra
     public class MeldetraDefinition : PluginDefinition
     {
         /// <summary>
-        /// All these IDs come from Guid.NewGuid(), so they change on every process start. Nothing
-        /// that persists across sessions can refer to them.
+        /// These IDs are fixed, so the views and settings that the host saved with them resolve
+        /// again after a restart.
         /// </summary>
-        internal static readonly Guid MeldetraPluginId = Guid.NewGuid();
+        internal static readonly Guid MeldetraPluginId = new Guid("aa540ff9-c716-40ff-83bb-fa2fb08502ea");
         /// <summary>
         /// The instance the host created, set when Init starts; view models created in XAML reach
         /// the plug-in's services through it.
@@ -35,52 +35,52 @@ namespace Meldetra
         internal const string ConfigFile = "C:\\Program Files\\Milestone\\MIPPlugins\\Meldetra\\config.json";
 
         #region kind
-        internal static readonly Guid MeldetraKind = Guid.NewGuid();
+        internal static readonly Guid MeldetraKind = new Guid("611ee7ba-7526-4e12-b3b3-1b318faa2c76");
         #endregion
 
         #region Plugin Ids
-        internal static readonly Guid MeldetraAnalyticsWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraAnalyticsViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraCameraMaskedWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraCameraMaskedViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraConfigWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraConfigWorkSpaceViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraCrowdingWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraCrowdingViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraDriverOnMobileWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraDriverOnMobileViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraFireAndSmokeWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraFireAndSmokeViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraFRWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraFRViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraIntruderWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraIntruderViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraLineCrossingWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraLineCrossingViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraLoitteringWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraLoitteringViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraLPRWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraLPRViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraObjectDetectionWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraObjectDetectionViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraOccupancyWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraOccupancyViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraPeopleCountWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraPeopleCountViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraRedLightViolationWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraRedLightViolationViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraReportsWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraReportsViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraSocialDistanceWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraSocialDistanceViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraSpeedViolationWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraSpeedViolationViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraThermalWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraThermalViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraVehicleClassificationWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraVehicleClassificationViewItemPluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraVehicleCountWorkSpacePluginId = Guid.NewGuid();
-        internal static readonly Guid MeldetraVehicleCountViewItemPluginId = Guid.NewGuid();
+        internal static readonly Guid MeldetraAnalyticsWorkSpacePluginId = new Guid("e3b23e02-1d24-4432-b840-526defd9460e");
+        internal static readonly Guid MeldetraAnalyticsViewItemPluginId = new Guid("9234114e-bfa7-48c7-8326-95e907d937b8");
+        internal static readonly Guid MeldetraCameraMaskedWorkSpacePluginId = new Guid("aa915249-019f-47e5-9bd7-733beccb8609");
+        internal static readonly Guid MeldetraCameraMaskedViewItemPluginId = new Guid("261f40fc-cc0c-405e-aa23-ec79803df6b4");
+        internal static readonly Guid MeldetraConfigWorkSpacePluginId = new Guid("79a9650c-6f62-4f27-bcd4-dbf74b909864");
+        internal static readonly Guid MeldetraConfigWorkSpaceViewItemPluginId = new Guid("9cbdf8ad-0bae-4640-85dd-11be75afc393");
+        internal static readonly Guid MeldetraCrowdingWorkSpacePluginId = new Guid("1436c90d-d46b-42f7-9c8c-eef142170bf6");
+        internal static readonly Guid MeldetraCrowdingViewItemPluginId = new Guid("c720568a-6e61-466b-97af-6bf40a45c6a1");
+        internal static readonly Guid MeldetraDriverOnMobileWorkSpacePluginId = new Guid("51034d6e-39b9-4f82-b37e-9d568119fc8a");
+        internal static readonly Guid MeldetraDriverOnMobileViewItemPluginId = new Guid("396aced7-ad3d-417c-997e-cd92c729936b");
+        internal static readonly Guid MeldetraFireAndSmokeWorkSpacePluginId = new Guid("fd5dfc6e-f2a1-4b72-901c-3e91f37b02fd");
+        internal static readonly Guid MeldetraFireAndSmokeViewItemPluginId = new Guid("e69f9ce4-3b35-499c-a0b4-56e3c1ecad2b");
+        internal static readonly Guid MeldetraFRWorkSpacePluginId = new Guid("8c4a8d8d-b685-43e0-a6aa-7258f18d4dc1");
+        internal static readonly Guid MeldetraFRViewItemPluginId = new Guid("aa39dd8e-fe9a-45fe-bdad-a3b137779954");
+        internal static readonly Guid MeldetraIntruderWorkSpacePluginId = new Guid("d5875b6f-0e0e-4c35-b162-81c74eb40f58");
+        internal static readonly Guid MeldetraIntruderViewItemPluginId = new Guid("5146259a-9c70-459c-801a-e247a9080de5");
+        internal static readonly Guid MeldetraLineCrossingWorkSpacePluginId = new Guid("c6844253-1792-45bd-b297-98637dc971ed");
+        internal static readonly Guid MeldetraLineCrossingViewItemPluginId = new Guid("1d4acf57-ee15-4bf9-84bf-172d279274d1");
+        internal static readonly Guid MeldetraLoitteringWorkSpacePluginId = new Guid("987fd691-f76c-4628-a384-cb61048a64ca");
+        internal static readonly Guid MeldetraLoitteringViewItemPluginId = new Guid("5fc7742c-9779-4ae1-8632-89573d4c4b71");
+        internal static readonly Guid MeldetraLPRWorkSpacePluginId = new Guid("8743c761-06b6-4ae3-8941-86f6fac59b69");
+        internal static readonly Guid MeldetraLPRViewItemPluginId = new Guid("428f7b33-7605-478f-811b-cfbf03635154");
+        internal static readonly Guid MeldetraObjectDetectionWorkSpacePluginId = new Guid("f5cd996f-0fe5-4430-ae75-08adfd32725d");
+        internal static readonly Guid MeldetraObjectDetectionViewItemPluginId = new Guid("db44a578-980e-456f-bad5-05a2750abd28");
+        internal static readonly Guid MeldetraOccupancyWorkSpacePluginId = new Guid("db3c5181-5c7b-4b9e-ab80-5a86540c75ac");
+        internal static readonly Guid MeldetraOccupancyViewItemPluginId = new Guid("ca79bf8d-25f6-4b2a-9b09-8639ee4c4faa");
+        internal static readonly Guid MeldetraPeopleCountWorkSpacePluginId = new Guid("0831c583-355c-4cc4-9357-52a662956e9f");
+        internal static readonly Guid MeldetraPeopleCountViewItemPluginId = new Guid("7961a107-526b-49ed-afd3-68951c7a4c89");
+        internal static readonly Guid MeldetraRedLightViolationWorkSpacePluginId = new Guid("3ccb2839-fd9b-4b92-80af-b92e62a4cd02");
+        internal static readonly Guid MeldetraRedLightViolationViewItemPluginId = new Guid("bce583c0-487b-4eeb-ae6b-2d16ab1b1907");
+        internal static readonly Guid MeldetraReportsWorkSpacePluginId = new Guid("4f34c5e3-9189-495a-804b-0d20b577891b");
+        internal static readonly Guid MeldetraReportsViewItemPluginId = new Guid("f68b08e6-6907-4824-acc3-5ffc2bcaae19");
+        internal static readonly Guid MeldetraSocialDistanceWorkSpacePluginId = new Guid("2b97fedc-de6e-4d05-967e-d441bc5c06b3");
+        internal static readonly Guid MeldetraSocialDistanceViewItemPluginId = new Guid("8dfd2a03-150e-4046-81c3-4969c8616eab");
+        internal static readonly Guid MeldetraSpeedViolationWorkSpacePluginId = new Guid("05e9e93d-2739-40b2-8aaa-88b9047c0a2b");
+        internal static readonly Guid MeldetraSpeedViolationViewItemPluginId = new Guid("c0b8514e-c81e-4993-958c-8a1c3f36dc3b");
+        internal static readonly Guid MeldetraThermalWorkSpacePluginId = new Guid("712d6274-e676-4eed-b333-0987aa27eaa6");
+        internal static readonly Guid MeldetraThermalViewItemPluginId = new Guid("c7849f4c-aab7-4ac1-be1e-94769379e7e0");
+        internal static readonly Guid MeldetraVehicleClassificationWorkSpacePluginId = new Guid("a26af092-b985-4b13-9bfb-1688c43ecde1");
+        internal static readonly Guid MeldetraVehicleClassificationViewItemPluginId = new Guid("628e3fb6-5688-4c84-9fbe-8866eeb4a66d");
+        internal static readonly Guid MeldetraVehicleCountWorkSpacePluginId = new Guid("3b207021-72bb-4af7-939a-d6b48aab82ac");
+        internal static readonly Guid MeldetraVehicleCountViewItemPluginId = new Guid("98fa20b0-8439-4859-b9e1-33ec310b332a");
 
         #endregion
         public override void Init()
@@ -97,10 +97,9 @@ namespace Meldetra
 
                     MQTTService = new MQTTService(Config.EdgeDevices);
                     
-                    // If ReadConfig failed, Config is null and the line above has already thrown
-                    // into the catch below, so a failed read adds no tabs at all, not even the
-                    // config tab. Here a missing or empty camera list also triggers the wait for
-                    // readiness, not only a service that is not ready.
+                    // If ReadConfig failed, Config is empty: no edge device is connected and only
+                    // the config tab is added. Here a missing or empty camera list also triggers
+                    // the wait for readiness, not only a service that is not ready.
                     if(MQTTService.PixCameraListFromEdgeDevices == null || MQTTService.PixCameraListFromEdgeDevices.Count == 0 || !MQTTService.IsReady)
                     {
                         // This blocks the plugin loader's thread. With count starting at 1 and
@@ -191,7 +190,7 @@ namespace Meldetra
             {
                 // The path is a fixed absolute install location. A JSON file missing there, or one
                 // that fails to parse, is reported to the user in a message box and to the log,
-                // and Config stays at its previous value.
+                // and Config is left empty, so that Init still adds the config tab.
                 string json = System.IO.File.ReadAllText(ConfigFile);
                 Config = Newtonsoft.Json.JsonConvert.DeserializeObject<Config>(json);
                 Logger.Log("Reading the config file : Completed", LogType.Information);
@@ -200,6 +199,7 @@ namespace Meldetra
             {
                 System.Windows.Forms.MessageBox.Show(e.Message, "Failed to read config.");
                 Logger.Log("Error in Reading the config file " + e.Message, LogType.Error);
+                Config = new Config();
             }
         }
 

@@ -109,6 +109,36 @@ namespace Meldetra.Tests
         }
 
         [Fact]
+        public void UnsubscribingATypeStopsEveryTopicOfThatTypeOnEveryDevice()
+        {
+            // The first device has no LPR topic; the second lists a camera without analytics first.
+            StartEdgeDevice(CameraConfig.Replace("{\"type\":\"LPR\",\"topic\":\"meldetra/cam1/lpr\"},", ""));
+            var second = StartEdgeDevice("{\"cameraconfig\":[{\"id\":\"5\",\"name\":\"cam5\",\"ip_address\":\"127.0.0.5\"}," +
+                "{\"id\":\"6\",\"name\":\"cam6\",\"ip_address\":\"127.0.0.6\",\"analytics_details\":[{\"type\":\"LPR\",\"topic\":\"meldetra/cam6/lpr\"},{\"type\":\"LPR\",\"topic\":\"meldetra/cam6/lpr_plate\"}]}]}", 1884);
+            var service = ConnectService(1883, 1884);
+            Assert.True(WaitFor(() => service.EdgeDevicesInfo.Count == 2));
+
+            var received = new BlockingCollection<string>();
+            service.AnalyticsEventOccurred += (topic, payload, ip) => received.Add(topic);
+            service.SubscribeToTopic("LPR");
+            foreach (var topic in new[] { "meldetra/cam6/lpr", "meldetra/cam6/lpr_plate" })
+            {
+                Assert.True(WaitFor(() =>
+                {
+                    second.PublishAsync(topic, "{}");
+                    return received.TryTake(out var arrived, 200) && arrived == topic;
+                }));
+            }
+
+            service.UnSubscribeFromTopic("LPR");
+            Thread.Sleep(500);
+            while (received.TryTake(out _)) { }
+            second.PublishAsync("meldetra/cam6/lpr", "{}");
+            second.PublishAsync("meldetra/cam6/lpr_plate", "{}");
+            Assert.False(received.TryTake(out _, 1500));
+        }
+
+        [Fact]
         public void AConfigReplyWithoutCamerasLeavesTheServiceNotReady()
         {
             StartEdgeDevice("{\"status\":\"booting\"}");

@@ -16,7 +16,7 @@ namespace Meldetra.Factory
         /// </summary>
         public BaseEvent GetEventObject(string eventType, string analytics)
         {
-            switch (eventType.ToUpper())
+            switch (eventType.ToUpperInvariant())
             {
                 case "CAMERAMASKED":
                     return JsonConvert.DeserializeObject<CameraMaskedEvent>(analytics);

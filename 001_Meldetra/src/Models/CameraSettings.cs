@@ -129,8 +129,8 @@ namespace Meldetra.Models
         }
 
         /// <summary>
-        /// A camera is added once per IP address, and only if some database URI contains that IP
-        /// and the matching object id is also in the camera tree.
+        /// A camera is added once per IP address, and only if some database URI has that IP as its
+        /// host and the matching object id is also in the camera tree.
         /// </summary>
         private void MapIpAddressAndFqid()
         {
@@ -139,9 +139,9 @@ namespace Meldetra.Models
                 foreach (var cameraSetting in pixCameraListFromEdgeDevices)
                 {
                     if (!AnalyticsCameras.Any(c => c.IpAddress.Equals(cameraSetting.IpAddress)) &&
-                        _databaseCameras.Any(mc => mc.Key.Contains(cameraSetting.IpAddress)))
+                        _databaseCameras.Any(mc => IsUriOfIpAddress(mc.Key, cameraSetting.IpAddress)))
                     {
-                        var objectId = _databaseCameras.FirstOrDefault(key => key.Key.Contains(cameraSetting.IpAddress))
+                        var objectId = _databaseCameras.FirstOrDefault(key => IsUriOfIpAddress(key.Key, cameraSetting.IpAddress))
                             .Value;
                         if (_allCamerasInMilestone.Any(ac => ac.FQID.Contains(objectId)))
                         {
@@ -149,7 +149,7 @@ namespace Meldetra.Models
                                 .FirstOrDefault(camera => camera.FQID.Contains(objectId)).FQID;
                             var analyticsEnabled = new List<string>();
                             // Only the Type of each analytics detail is kept.
-                            foreach (var detail in cameraSetting.AnalyticsDetails)
+                            foreach (var detail in cameraSetting.AnalyticsDetails ?? new List<AnalyticsDetail>())
                             {
                                 analyticsEnabled.Add(detail.Type);
                             }
@@ -164,6 +164,15 @@ namespace Meldetra.Models
             {
                 EnvironmentManager.Instance.Log(true, "CameraSettings", "Failed to map cameras. " + ex.Message);
             }
+        }
+
+        /// <summary>
+        /// True when the hardware URI's host is the IP address itself, so 10.0.0.1 does not match
+        /// http://10.0.0.12/.
+        /// </summary>
+        private static bool IsUriOfIpAddress(string uri, string ipAddress)
+        {
+            return Uri.TryCreate(uri, UriKind.Absolute, out var hardwareUri) && hardwareUri.Host == ipAddress;
         }
     }
 

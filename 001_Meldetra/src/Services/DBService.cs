@@ -243,8 +243,11 @@ namespace Meldetra.Services
                     // same hour of day. With no upper bound, any later read today with that hour
                     // also matches. An incoming read from a past day at 14:xx still matches
                     // today's 14:xx read.
-                    getEvent = GetDbContext().LPREvents.FirstOrDefault(e => e.VehicleId == lprEvent.VehicleId
-                        && e.DateTime >= DateTime.Today && e.DateTime.Hour == lprEvent.DateTime.Hour);
+                    using (MeldetraPluginContext _dbContext = GetDbContext())
+                    {
+                        getEvent = _dbContext.LPREvents.FirstOrDefault(e => e.VehicleId == lprEvent.VehicleId
+                            && e.DateTime >= DateTime.Today && e.DateTime.Hour == lprEvent.DateTime.Hour);
+                    }
                 }
             }
             if (getEvent == null)
@@ -264,10 +267,8 @@ namespace Meldetra.Services
                 if (evnt.EventType == "LPR")
                 {
                     LPREvent lprEvent = evnt as LPREvent;
-                    // Only this method disposes its context; elsewhere each call builds a new
-                    // context from GetDbContext and never disposes it. The entity found here must
-                    // be changed and saved on this same context, because SaveChanges only writes
-                    // changes the context is tracking.
+                    // The entity found here must be changed and saved on this same context,
+                    // because SaveChanges only writes changes the context is tracking.
                     using (MeldetraPluginContext _dbContext = GetDbContext())
                     {
                         // This is the same match rule as CheckExistingEventInDB, so a read that
@@ -280,14 +281,13 @@ namespace Meldetra.Services
                         {
                             // Each field takes the incoming value when it differs and otherwise
                             // keeps the stored one, so after these lines the stored read matches
-                            // the incoming read field by field. Equals is called on the stored
-                            // value, so a stored null path or number throws here before anything
-                            // is saved.
-                            getEvent.VehicleNumber = getEvent.VehicleNumber.Equals(lprEvent.VehicleNumber) ? getEvent.VehicleNumber : lprEvent.VehicleNumber;
-                            getEvent.AbsoluteLPImagePath = getEvent.AbsoluteLPImagePath.Equals(lprEvent.AbsoluteLPImagePath) ? getEvent.AbsoluteLPImagePath : lprEvent.AbsoluteLPImagePath;
-                            getEvent.AbsoluteVehicleImagePath = getEvent.AbsoluteVehicleImagePath.Equals(lprEvent.AbsoluteVehicleImagePath) ? getEvent.AbsoluteVehicleImagePath : lprEvent.AbsoluteVehicleImagePath;
-                            getEvent.RelativeLPImagePath = getEvent.RelativeLPImagePath.Equals(lprEvent.RelativeLPImagePath) ? getEvent.RelativeLPImagePath : lprEvent.RelativeLPImagePath;
-                            getEvent.RelativeVehicleImagePath = getEvent.RelativeVehicleImagePath.Equals(lprEvent.RelativeVehicleImagePath) ? getEvent.RelativeVehicleImagePath : lprEvent.RelativeVehicleImagePath;
+                            // the incoming read field by field; a stored null path or number is
+                            // replaced too.
+                            getEvent.VehicleNumber = Equals(getEvent.VehicleNumber, lprEvent.VehicleNumber) ? getEvent.VehicleNumber : lprEvent.VehicleNumber;
+                            getEvent.AbsoluteLPImagePath = Equals(getEvent.AbsoluteLPImagePath, lprEvent.AbsoluteLPImagePath) ? getEvent.AbsoluteLPImagePath : lprEvent.AbsoluteLPImagePath;
+                            getEvent.AbsoluteVehicleImagePath = Equals(getEvent.AbsoluteVehicleImagePath, lprEvent.AbsoluteVehicleImagePath) ? getEvent.AbsoluteVehicleImagePath : lprEvent.AbsoluteVehicleImagePath;
+                            getEvent.RelativeLPImagePath = Equals(getEvent.RelativeLPImagePath, lprEvent.RelativeLPImagePath) ? getEvent.RelativeLPImagePath : lprEvent.RelativeLPImagePath;
+                            getEvent.RelativeVehicleImagePath = Equals(getEvent.RelativeVehicleImagePath, lprEvent.RelativeVehicleImagePath) ? getEvent.RelativeVehicleImagePath : lprEvent.RelativeVehicleImagePath;
                             getEvent.DateTime = getEvent.DateTime.Equals(lprEvent.DateTime) ? getEvent.DateTime : lprEvent.DateTime;
                             // SaveChanges returns the number of rows written. If every field
                             // already matched, nothing changed and the result stays 0, so the

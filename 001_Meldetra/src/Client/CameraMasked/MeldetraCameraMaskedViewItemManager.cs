@@ -7,11 +7,6 @@ namespace Meldetra.Client.CameraMasked
     /// </summary>
     public class MeldetraCameraMaskedViewItemManager : ViewItemManager
     {
-        /// <summary>
-        /// One user control per manager, returned again on every request.
-        /// </summary>
-        private readonly Views.MeldetraCameraMaskedView _viewItemUserControl;
-
         #region Constructor
 
         /// <summary>
@@ -20,8 +15,6 @@ namespace Meldetra.Client.CameraMasked
         public MeldetraCameraMaskedViewItemManager()
             : base("MeldetraCameraMaskedViewItemManager")
         {
-            // The view is constructed eagerly along with the manager.
-            _viewItemUserControl = new Views.MeldetraCameraMaskedView();
         }
 
         #endregion
@@ -34,8 +27,7 @@ namespace Meldetra.Client.CameraMasked
         /// <returns></returns>
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            // The same instance is returned on every call.
-            return _viewItemUserControl;
+            return new Views.MeldetraCameraMaskedView();
         }
 
         #endregion

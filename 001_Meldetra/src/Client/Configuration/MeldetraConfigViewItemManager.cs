@@ -5,21 +5,17 @@ namespace Meldetra.Client.Configuration
 
 {
 	/// <summary>
-	/// Builds one configuration view and returns that same control on every request.
+	/// Builds a new configuration view on every request, since the host closes the one it showed before.
 	/// </summary>
 	public class MeldetraConfigViewItemManager : ViewItemManager
 	{
-		
-		private readonly MeldetraConfigView _viewItemUserControl;
-	
 		public MeldetraConfigViewItemManager() : base(nameof(MeldetraConfigViewItemManager))
 		{
-			_viewItemUserControl = new MeldetraConfigView();
 		}
 
 		public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
 		{
-			return _viewItemUserControl;
+			return new MeldetraConfigView();
 		}
 	}
 }

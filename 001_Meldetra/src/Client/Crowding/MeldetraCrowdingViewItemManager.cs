@@ -7,11 +7,6 @@ namespace Meldetra.Client.Crowding
     /// </summary>
     internal class MeldetraCrowdingViewItemManager : ViewItemManager
     {
-        /// <summary>
-        /// A single user control per manager, handed out again on each request.
-        /// </summary>
-        private readonly Views.MeldetraCrowdingView _viewItemUserControl;
-
         #region Constructor
 
         /// <summary>
@@ -20,8 +15,6 @@ namespace Meldetra.Client.Crowding
         public MeldetraCrowdingViewItemManager()
             : base("MeldetraCrowdingViewItemManager")
         {
-            // The view is created as soon as the manager is constructed.
-            _viewItemUserControl = new Views.MeldetraCrowdingView();
         }
 
         #endregion
@@ -34,8 +27,7 @@ namespace Meldetra.Client.Crowding
         /// <returns></returns>
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            // Returns the cached instance, not a new control, on every call.
-            return _viewItemUserControl;
+            return new Views.MeldetraCrowdingView();
         }
 
         #endregion

@@ -7,12 +7,6 @@ namespace Meldetra.Client.DriverOnMobile
     /// </summary>
     public class MeldetraDriverOnMobileViewItemManager : ViewItemManager
     {
-        /// <summary>
-        /// One user control per manager; every call to GenerateViewItemWpfUserControl returns this
-        /// same instance.
-        /// </summary>
-        private readonly Views.MeldetraDriverOnMobileView _viewItemUserControl;
-
         #region Constructor
 
         /// <summary>
@@ -21,9 +15,6 @@ namespace Meldetra.Client.DriverOnMobile
         public MeldetraDriverOnMobileViewItemManager()
             : base("MeldetraDriverOnMobileViewItemManager")
         {
-            // The view is built eagerly when the manager is constructed, before the Smart Client
-            // asks for it.
-            _viewItemUserControl = new Views.MeldetraDriverOnMobileView();
         }
 
         #endregion
@@ -36,9 +27,7 @@ namespace Meldetra.Client.DriverOnMobile
         /// <returns></returns>
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            // Returns the cached control rather than a new one, so the control must tolerate being
-            // shown again after being removed.
-            return _viewItemUserControl;
+            return new Views.MeldetraDriverOnMobileView();
         }
 
         #endregion

@@ -5,21 +5,17 @@ namespace Meldetra.Client.FR
 
 {
     /// <summary>
-    /// Builds one FR view and returns that same instance every time.
+    /// Builds a new FR view on every request, since the host closes the one it showed before.
     /// </summary>
     public class MeldetraFRViewItemManager : ViewItemManager
 	{
-		
-		private readonly MeldetraFRView _viewItemUserControl;
-	
 		public MeldetraFRViewItemManager() : base(nameof(MeldetraFRViewItemManager))
 		{
-			_viewItemUserControl = new MeldetraFRView();
 		}
 
 		public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
 		{
-			return _viewItemUserControl;
+			return new MeldetraFRView();
 		}
 	}
 }

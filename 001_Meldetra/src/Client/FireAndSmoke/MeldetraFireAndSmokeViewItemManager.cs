@@ -4,21 +4,17 @@ namespace Meldetra.Client.FireAndSmoke
 
 {
     /// <summary>
-    /// Builds one fire and smoke view and returns that same control on every request.
+    /// Builds a new fire and smoke view on every request, since the host closes the one it showed before.
     /// </summary>
     public class MeldetraFireAndSmokeViewItemManager : ViewItemManager
 	{
-		
-		private readonly MeldetraFireAndSmokeView _viewItemUserControl;
-	
 		public MeldetraFireAndSmokeViewItemManager() : base(nameof(MeldetraFireAndSmokeViewItemManager))
 		{
-			_viewItemUserControl = new MeldetraFireAndSmokeView();
 		}
 
 		public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
 		{
-			return _viewItemUserControl;
+			return new MeldetraFireAndSmokeView();
 		}
 		
 	}

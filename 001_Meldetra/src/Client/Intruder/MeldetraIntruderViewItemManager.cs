@@ -4,21 +4,17 @@ namespace Meldetra.Client.Intruder
 
 {
     /// <summary>
-    /// Builds one intruder view and returns that same instance every time.
+    /// Builds a new intruder view on every request, since the host closes the one it showed before.
     /// </summary>
     public class MeldetraIntruderViewItemManager : ViewItemManager
     {
-
-        private readonly MeldetraIntruderView _viewItemUserControl;
-
         public MeldetraIntruderViewItemManager() : base(nameof(MeldetraIntruderViewItemManager))
         {
-            _viewItemUserControl = new MeldetraIntruderView();
         }
 
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraIntruderView();
         }
     }
 }

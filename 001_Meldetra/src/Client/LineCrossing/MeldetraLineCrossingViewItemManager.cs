@@ -4,21 +4,17 @@ namespace Meldetra.Client.LineCrossing
 
 {
     /// <summary>
-    /// Builds one line-crossing view and returns that same control on every request.
+    /// Builds a new line-crossing view on every request, since the host closes the one it showed before.
     /// </summary>
     public class MeldetraLineCrossingViewItemManager : ViewItemManager
     {
-
-        private readonly MeldetraLineCrossingView _viewItemUserControl;
-
         public MeldetraLineCrossingViewItemManager() : base(nameof(MeldetraLineCrossingViewItemManager))
         {
-            _viewItemUserControl = new MeldetraLineCrossingView();
         }
 
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraLineCrossingView();
         }
     }
 }

@@ -4,21 +4,17 @@ namespace Meldetra.Client.Loittering
 
 {
     /// <summary>
-    /// Builds one loitering view and returns that same instance every time.
+    /// Builds a new loitering view on every request, since the host closes the one it showed before.
     /// </summary>
     public class MeldetraLoitteringViewItemManager : ViewItemManager
     {
-
-        private readonly MeldetraLoitteringView _viewItemUserControl;
-
         public MeldetraLoitteringViewItemManager() : base(nameof(MeldetraLoitteringViewItemManager))
         {
-            _viewItemUserControl = new MeldetraLoitteringView();
         }
 
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraLoitteringView();
         }
     }
 }

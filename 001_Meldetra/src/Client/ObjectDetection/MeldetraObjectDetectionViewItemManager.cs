@@ -4,21 +4,17 @@ namespace Meldetra.Client.ObjectDetection
 
 {
     /// <summary>
-    /// Builds one object-detection view and returns that same control on every request.
+    /// Builds a new object-detection view on every request, since the host closes the one it showed before.
     /// </summary>
     public class MeldetraObjectDetectionViewItemManager : ViewItemManager
     {
-
-        private readonly MeldetraObjectDetectionView _viewItemUserControl;
-
         public MeldetraObjectDetectionViewItemManager() : base(nameof(MeldetraObjectDetectionViewItemManager))
         {
-            _viewItemUserControl = new MeldetraObjectDetectionView();
         }
 
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraObjectDetectionView();
         }
     }
 }

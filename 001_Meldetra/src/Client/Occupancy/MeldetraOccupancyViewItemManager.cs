@@ -4,21 +4,17 @@ namespace Meldetra.Client.Occupancy
 
 {
     /// <summary>
-    /// Builds one occupancy view and returns that same instance every time.
+    /// Builds a new occupancy view on every request, since the host closes the one it showed before.
     /// </summary>
     public class MeldetraOccupancyViewItemManager : ViewItemManager
     {
-
-        private readonly MeldetraOccupancyView _viewItemUserControl;
-
         public MeldetraOccupancyViewItemManager() : base(nameof(MeldetraOccupancyViewItemManager))
         {
-            _viewItemUserControl = new MeldetraOccupancyView();
         }
 
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraOccupancyView();
         }
     }
 }

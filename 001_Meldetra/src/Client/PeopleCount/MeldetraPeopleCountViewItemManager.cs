@@ -4,21 +4,17 @@ namespace Meldetra.Client.PeopleCount
 
 {
     /// <summary>
-    /// Builds one people-count view and returns that same instance on every request.
+    /// Builds a new people-count view on every request, since the host closes the one it showed before.
     /// </summary>
     public class MeldetraPeopleCountViewItemManager : ViewItemManager
     {
-
-        private readonly MeldetraPeopleCountView _viewItemUserControl;
-
         public MeldetraPeopleCountViewItemManager() : base(nameof(MeldetraPeopleCountViewItemManager))
         {
-            _viewItemUserControl = new MeldetraPeopleCountView();
         }
 
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraPeopleCountView();
         }
     }
 }

@@ -4,21 +4,17 @@ using VideoOS.Platform.Client;
 namespace Meldetra.Client.RedLightViolation
 {
     /// <summary>
-    /// Creates one red-light violation view in the constructor and returns that same control every
-    /// time one is asked for.
+    /// Creates a new red-light violation view each time one is asked for.
     /// </summary>
     public class MeldetraRedLightViolationViewItemManager : ViewItemManager
     {
-        private readonly MeldetraRedLightViolationView _viewItemUserControl;
-
         public MeldetraRedLightViolationViewItemManager() : base(nameof(MeldetraRedLightViolationViewItemManager))
         {
-            _viewItemUserControl = new MeldetraRedLightViolationView();
         }
 
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraRedLightViolationView();
         }
 
     }

@@ -4,16 +4,12 @@ using VideoOS.Platform.Client;
 namespace Meldetra.Client.SocialDistance
 {
     /// <summary>
-    /// Manager for one social distance view item; it owns one view control.
+    /// Manager for one social distance view item; it builds a new view control on every request.
     /// </summary>
     public class MeldetraSocialDistanceViewItemManager : ViewItemManager
     {
-        private readonly MeldetraSocialDistanceView _viewItemUserControl;
-
         public MeldetraSocialDistanceViewItemManager() : base("MeldetraSocialDistanceViewItemManager")
         {
-            // The control is created once and the same instance is handed back each time.
-            _viewItemUserControl = new MeldetraSocialDistanceView();
         }
 
         /// <summary>
@@ -22,7 +18,7 @@ namespace Meldetra.Client.SocialDistance
         /// <returns>The UserControl for the view item.</returns>
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraSocialDistanceView();
         }
     }
 }

@@ -4,16 +4,12 @@ using VideoOS.Platform.Client;
 namespace Meldetra.Client.SpeedViolation
 {
     /// <summary>
-    /// Manager for one speed violation view item; it holds one view control.
+    /// Manager for one speed violation view item; it builds a new view control on every request.
     /// </summary>
     public class MeldetraSpeedViolationViewItemManager : ViewItemManager
     {
-        private readonly MeldetraSpeedViolationView _viewItemUserControl;
-
         public MeldetraSpeedViolationViewItemManager() : base("MeldetraSpeedViolationViewItemManager")
         {
-            // The control is built once and returned on every request.
-            _viewItemUserControl = new MeldetraSpeedViolationView();
         }
 
         /// <summary>
@@ -22,7 +18,7 @@ namespace Meldetra.Client.SpeedViolation
         /// <returns>The UserControl for the view item.</returns>
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraSpeedViolationView();
         }
     }
 }

@@ -4,16 +4,12 @@ using VideoOS.Platform.Client;
 namespace Meldetra.Client.Thermal
 {
     /// <summary>
-    /// Manager for one thermal view item; it owns a single view control.
+    /// Manager for one thermal view item; it builds a new view control on every request.
     /// </summary>
     public class MeldetraThermalViewItemManager : ViewItemManager
     {
-        private readonly MeldetraThermalView _viewItemUserControl;
-
         public MeldetraThermalViewItemManager() : base("MeldetraThermalViewItemManager")
         {
-            // The control is created once and the same instance is returned every time.
-            _viewItemUserControl = new MeldetraThermalView();
         }
 
         /// <summary>
@@ -22,7 +18,7 @@ namespace Meldetra.Client.Thermal
         /// <returns>The UserControl for the view item.</returns>
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraThermalView();
         }
     }
 }

@@ -4,16 +4,12 @@ using VideoOS.Platform.Client;
 namespace Meldetra.Client.VehicleClassification
 {
     /// <summary>
-    /// Manager for one vehicle classification view item; it holds one view control.
+    /// Manager for one vehicle classification view item; it builds a new view control on every request.
     /// </summary>
     public class MeldetraVehicleClassificationViewItemManager : ViewItemManager
     {
-        private readonly MeldetraVehicleClassificationView _viewItemUserControl;
-
         public MeldetraVehicleClassificationViewItemManager() : base("MeldetraVehicleClassificationViewItemManager")
         {
-            // The control is created once with the manager and returned on every request.
-            _viewItemUserControl = new MeldetraVehicleClassificationView();
         }
 
         /// <summary>
@@ -22,7 +18,7 @@ namespace Meldetra.Client.VehicleClassification
         /// <returns>The UserControl for the view item.</returns>
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraVehicleClassificationView();
         }
     }
 }

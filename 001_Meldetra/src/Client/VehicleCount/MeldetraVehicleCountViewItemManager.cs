@@ -4,16 +4,12 @@ using VideoOS.Platform.Client;
 namespace Meldetra.Client.VehicleCount
 {
     /// <summary>
-    /// Manager for one vehicle count view item; it owns a single view control created with it.
+    /// Manager for one vehicle count view item; it builds a new view control on every request.
     /// </summary>
     public class MeldetraVehicleCountViewItemManager : ViewItemManager
     {
-        private readonly MeldetraVehicleCountView _viewItemUserControl;
-
         public MeldetraVehicleCountViewItemManager() : base("MeldetraVehicleCountViewItemManager")
         {
-            // One control is built per manager and handed back on every request.
-            _viewItemUserControl = new MeldetraVehicleCountView();
         }
 
         /// <summary>
@@ -22,7 +18,7 @@ namespace Meldetra.Client.VehicleCount
         /// <returns>The UserControl for the view item.</returns>
         public override ViewItemWpfUserControl GenerateViewItemWpfUserControl()
         {
-            return _viewItemUserControl;
+            return new MeldetraVehicleCountView();
         }
     }
 }

@@ -45,7 +45,11 @@ namespace Meldetra.Client.ViewModels
             CameraSettings = MeldetraDefinition.CameraSettings;
             AnalyticsEventFactory = new AnalyticsEventFactory();
             _dBService = new DBService();
-            _storageService = new StorageService(AnalyticsEventFactory, MeldetraDefinition.Config.StoragePath);
+            // Without a readable config.json only the config tab opens, and it stores no images.
+            if (MeldetraDefinition.Config.StoragePath != null)
+            {
+                _storageService = new StorageService(AnalyticsEventFactory, MeldetraDefinition.Config.StoragePath);
+            }
             MaxEvents = MeldetraDefinition.Config.MaxEvents;
         }
 

@@ -455,6 +455,9 @@ namespace Meldetra.Client.ViewModels
             // Validation also refreshes TotalEvents, which the pagination math below depends on.
             if(!ValidateUserSelectedValues())
             {
+                // The old pages no longer apply: one empty page is left, with paging disabled.
+                TotalEvents = 0;
+                UpdateHelpingVariables();
                 return;
             }
 

@@ -201,8 +201,8 @@ namespace Meldetra.Services.MQTT
 
             foreach (var camera in analyticsConfig.Cameraconfigs)
             {
-                // A camera with null AnalyticsDetails throws here.
-                foreach (var analyticsDetail in camera.AnalyticsDetails)
+                // A camera without analytics details adds no topic.
+                foreach (var analyticsDetail in camera.AnalyticsDetails ?? new List<AnalyticsDetail>())
                 {
                     _clientToUniqueTopicMap[mqttClient].Add(analyticsDetail.Topic);
                 }
@@ -223,37 +223,47 @@ namespace Meldetra.Services.MQTT
         /// </summary>
         public void SubscribeToTopic(string analyticsType)
         {
-            foreach (var dictElement in _clientToUniqueTopicMap)
+            // Config replies add topics on the clients' own threads, under the same lock.
+            lock (_clientToCameraConfigurationMap)
             {
-                var topicsToSubscribe = _clientToUniqueTopicMap[dictElement.Key]?.Where(str => str.Split('/').LastOrDefault().StartsWith(analyticsType, StringComparison.OrdinalIgnoreCase));
-                if (topicsToSubscribe == null)
+                foreach (var dictElement in _clientToUniqueTopicMap)
                 {
-                    return;
-                }
-                foreach (var topic in topicsToSubscribe)
-                {
-                    dictElement.Key.SubscribeAsync(topic);
-                    dictElement.Key.UseApplicationMessageReceivedHandler(RecievedFromEdgeDevice);
+                    var topicsToSubscribe = _clientToUniqueTopicMap[dictElement.Key]?.Where(str => str.Split('/').LastOrDefault().StartsWith(analyticsType, StringComparison.OrdinalIgnoreCase));
+                    if (topicsToSubscribe == null)
+                    {
+                        return;
+                    }
+                    foreach (var topic in topicsToSubscribe)
+                    {
+                        dictElement.Key.SubscribeAsync(topic);
+                        dictElement.Key.UseApplicationMessageReceivedHandler(RecievedFromEdgeDevice);
+                    }
                 }
             }
         }
 
         /// <summary>
-        /// Unsubscribes only the first matching topic per client, matched by the topic's ending
-        /// rather than its last segment.
+        /// Unsubscribes every client from each topic that SubscribeToTopic matches for
+        /// analyticsType.
         /// </summary>
         public void UnSubscribeFromTopic(string analyticsType)
         {
-            foreach (var dictElement in _clientToUniqueTopicMap)
+            lock (_clientToCameraConfigurationMap)
             {
-                var topicToUnSubscribe = _clientToUniqueTopicMap[dictElement.Key].FirstOrDefault(str => str.EndsWith(analyticsType, StringComparison.OrdinalIgnoreCase));
-                // Returning here skips the remaining clients once one client has no match.
-                if (topicToUnSubscribe == null)
+                foreach (var dictElement in _clientToUniqueTopicMap)
                 {
-                    return;
-                }
+                    var topicsToUnSubscribe = _clientToUniqueTopicMap[dictElement.Key]?.Where(str => str.Split('/').LastOrDefault().StartsWith(analyticsType, StringComparison.OrdinalIgnoreCase));
+                    // A client with no topic set is skipped; the others are still unsubscribed.
+                    if (topicsToUnSubscribe == null)
+                    {
+                        continue;
+                    }
 
-                dictElement.Key.UnsubscribeAsync(topicToUnSubscribe);
+                    foreach (var topic in topicsToUnSubscribe)
+                    {
+                        dictElement.Key.UnsubscribeAsync(topic);
+                    }
+                }
             }
         }
     }

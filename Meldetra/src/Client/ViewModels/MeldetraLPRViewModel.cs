@@ -115,7 +115,7 @@ namespace Meldetra.Client.ViewModels
                     // the list only if that update reports success.
                     if (!isDuplicate)
                     {
-                        using (MeldetraPluginContext db = _dBService.GetDbContext() as MeldetraPluginContext)
+                        using (MeldetraPluginContext db = _dBService.GetDbContext())
                         {
                             db.LPREvents.Add(_objLPREvent);
                             db.SaveChanges();

@@ -642,7 +642,7 @@ namespace Meldetra.Client.ViewModels
             {
                 // Rounds up so a partial last page still counts. For example, 60 events / 25 =
                 // 2.4, which gives 3 pages.
-                TotalNumberOfPages = (int)(Math.Ceiling((double)(TotalEvents / (float)_eventsCountPerPage)));
+                TotalNumberOfPages = (int)Math.Ceiling(TotalEvents / (float)_eventsCountPerPage);
                 CurrentPageIndex = 1;
                 UiFirstEventIndex = 1;
                 UiLastEventIndex = _eventsCountPerPage;

@@ -72,7 +72,7 @@ namespace Meldetra.Client.ViewModels
                 // Formatting and re-parsing the current time drops fractions of a second, so
                 // stored times are whole seconds.
                 _objThermalEvent.DateTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
-                using (MeldetraPluginContext db = _dBService.GetDbContext() as MeldetraPluginContext)
+                using (MeldetraPluginContext db = _dBService.GetDbContext())
                 {
                     db.ThermalEvents.Add(_objThermalEvent);
                     db.SaveChanges();

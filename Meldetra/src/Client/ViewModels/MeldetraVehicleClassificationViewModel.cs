@@ -71,7 +71,7 @@ namespace Meldetra.Client.ViewModels
                 _objEvent.CameraName = _cameraName;
                 // The round trip through a string truncates the timestamp to whole seconds.
                 _objEvent.DateTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
-                using (MeldetraPluginContext db = _dBService.GetDbContext() as MeldetraPluginContext)
+                using (MeldetraPluginContext db = _dBService.GetDbContext())
                 {
                     db.VehicleClassificationEvents.Add(_objEvent);
                     db.SaveChanges();

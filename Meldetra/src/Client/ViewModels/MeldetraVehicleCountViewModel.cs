@@ -70,7 +70,7 @@ namespace Meldetra.Client.ViewModels
                 _objEvent.CameraName = _cameraName;
                 // Stored times are truncated to whole seconds by the format and re-parse.
                 _objEvent.DateTime = Convert.ToDateTime(DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
-                using (MeldetraPluginContext db = _dBService.GetDbContext() as MeldetraPluginContext)
+                using (MeldetraPluginContext db = _dBService.GetDbContext())
                 {
                     db.VehicleCountEvents.Add(_objEvent);
                     db.SaveChanges();

@@ -150,8 +150,7 @@ namespace Meldetra.Logger
                 xmlDocument.LoadXml(xmlString);
                 var reader = new XmlNodeReader(xmlDocument.DocumentElement);
                 var serializer = new XmlSerializer(typeof(T));
-                var readerModel = (T)serializer.Deserialize(reader);
-                return readerModel;
+                return (T)serializer.Deserialize(reader);
             }
             catch (Exception ex)
             {

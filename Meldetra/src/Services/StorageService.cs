@@ -48,7 +48,7 @@ namespace Meldetra.Services
             {
                 Directory.CreateDirectory(storageDirectoryPath);
             }
-            var fileName = $"{currentTime}" + FileExtension;
+            var fileName = currentTime + FileExtension;
             File.WriteAllText(Path.Combine(storageDirectoryPath, fileName), baseEvent.Image);
             // The returned path starts at DirectoryName rather than at _storageDirectory, so
             // readers must combine it with the configured root.
@@ -71,7 +71,7 @@ namespace Meldetra.Services
             }
 
             //Vehicle Image
-            var fileName = $"{currentTime}" + lprEvent.VehicleId + "1" + FileExtension; //1 is for VehicleImage
+            var fileName = currentTime + lprEvent.VehicleId + "1" + FileExtension; //1 is for VehicleImage
             // VehicleId comes from the event payload, so it is checked before it becomes part of a
             // file name.
             EnsureValidFileName(fileName);
@@ -79,7 +79,7 @@ namespace Meldetra.Services
             lprEvent.RelativeVehicleImagePath = Path.Combine(DirectoryName, currentDate, eventType, fileName);
 
             //License Plate Image
-            fileName = $"{currentTime}" + lprEvent.VehicleId + "2" + FileExtension; //2 is for License Plate
+            fileName = currentTime + lprEvent.VehicleId + "2" + FileExtension; //2 is for License Plate
             EnsureValidFileName(fileName);
             File.WriteAllText(Path.Combine(storageDirectoryPath, fileName), lprEvent.LPImage);
             lprEvent.RelativeLPImagePath = Path.Combine(DirectoryName, currentDate, eventType, fileName);

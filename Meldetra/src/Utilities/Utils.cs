@@ -132,14 +132,11 @@ namespace Meldetra.Utilities
         /// <returns> image in base64 </returns>
         public static string GetDownloadedImageInBase64(string imagePath)
         {
-            string imageInBase64 = string.Empty;
             using (MeldetraWebClient webClient = new MeldetraWebClient())
             {
-                // The whole response is held in memory before encoding. A failed request throws
-                // rather than returning the empty initial value.
-                imageInBase64 =Convert.ToBase64String(webClient.DownloadData(imagePath));
+                // The whole response is held in memory before encoding. A failed request throws.
+                return Convert.ToBase64String(webClient.DownloadData(imagePath));
             }
-            return imageInBase64;
         }
         #endregion GetDownloadedImageInBase64
 

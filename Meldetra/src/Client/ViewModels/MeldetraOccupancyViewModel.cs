@@ -29,7 +29,6 @@ namespace Meldetra.Client.ViewModels
                 RaisePropertyChanged(nameof(RecentOccupancyEvent));
             }
         }
-        private int _tempTotalCount { get; set; }
         public int FullOccupancy
         {
             get { return _fullOccupancy; }
@@ -94,17 +93,15 @@ namespace Meldetra.Client.ViewModels
                 // The property is set before the count is summed, so bindings see the new event
                 // while FullOccupancy still holds the previous total.
                 RecentOccupancyEvent = occupancyEvent;
-                // The total is reset for each event; it holds only the sum of this event's zones,
-                // never a running total.
-                _tempTotalCount = 0;
+                int totalCount = 0;
                 // The total is the sum of zone counts, e.g. zones with 3, 5 and 0 give
                 // FullOccupancy 8; no zones give 0.
                 foreach (Zone z in RecentOccupancyEvent.Zones)
                 {
-                    _tempTotalCount += z.Count;
+                    totalCount += z.Count;
                 }
 
-                FullOccupancy = _tempTotalCount;
+                FullOccupancy = totalCount;
                 using (var ctx = _dBService.GetDbContext())
                 {
                     ctx.OccupancyEvents.Add(RecentOccupancyEvent);

@@ -428,11 +428,11 @@ namespace Meldetra.Client.ViewModels
             {
                 if (i < 10)
                 {
-                    HoursList.Add(String.Format($"0{i}"));
+                    HoursList.Add($"0{i}");
                 }
                 else
                 {
-                    HoursList.Add(String.Format($"{i}"));
+                    HoursList.Add(i.ToString());
                 }
             }
             MinutesList.Add("00");
@@ -476,8 +476,7 @@ namespace Meldetra.Client.ViewModels
                 UiLastEventIndex += _eventsCountPerPage;
                 if (UiLastEventIndex > TotalEvents)
                 {
-                    int lastEventCount = UiLastEventIndex - TotalEvents;
-                    UiLastEventIndex = UiLastEventIndex - lastEventCount;
+                    UiLastEventIndex = TotalEvents;
                 }
 
                 ReportEvents.Clear();

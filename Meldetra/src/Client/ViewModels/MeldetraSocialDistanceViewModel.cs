@@ -60,7 +60,7 @@ namespace Meldetra.Client.ViewModels
                 sdEvent.CameraName = _cameraName;
                 // The event time is the local receive time truncated to whole seconds, not a time
                 // from the payload.
-                sdEvent.DateTime = Convert.ToDateTime($"{System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}");
+                sdEvent.DateTime = Convert.ToDateTime(System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss"));
 
                 //Persiting data in database
                 using (var _context = _dBService.GetDbContext())

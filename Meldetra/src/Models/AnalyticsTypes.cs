@@ -32,12 +32,11 @@ namespace Meldetra.Models
         public const string LPR = "LPR";
 
         /// <summary>
-        /// OBJECTDETECTION maps to "OBJECTS" while OBJECTS maps to "OBJECTS_DETECTION"; the names
-        /// and values are crossed, so go by the value.
+        /// The object detection key is the short form "OBJECTS", not OBJECTS_DETECTION.
         /// </summary>
         public const string OBJECTDETECTION = "OBJECTS";
 
-        public const string OBJECTS = "OBJECTS_DETECTION";
+        public const string OBJECTS_DETECTION = "OBJECTS_DETECTION";
 
         public const string OCCUPANCY = "OCCUPANCY";
 
@@ -58,8 +57,8 @@ namespace Meldetra.Models
         public const string EVENT = "Event";
 
         /// <summary>
-        /// Returns a new list on each call, so callers may change it freely; OBJECTS and EVENT are
-        /// not included.
+        /// Returns a new list on each call, so callers may change it freely;
+        /// OBJECTS_DETECTION and EVENT are not included.
         /// </summary>
         public static List<string> GetAllAnalyticsType()
         {

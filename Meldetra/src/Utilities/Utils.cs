@@ -20,7 +20,7 @@ namespace Meldetra.Utilities
         /// </summary>
         private const string EmptyImage = "iVBORw0KGgoAAAANSUhEUgAAAMgAAACGCAIAAAAXaFLVAAAAAXNSR0IArs4c6QAAAARnQU1BAACxjwv8YQUAAAAJcEhZcwAADsMAAA7DAcdvqGQAAAZtSURBVHhe7ZxNTuw4FEbfQnrYq2HEWhiwFiSWgmopxQ7eADFAS\r\nEjdqfg4cX5cxOi+UI86Rx50UvcGt77Tdv0k/UtERERK/hP5EghUgyqRRhCoBlUijSBQDapEGkGgGlSJNIJANagSaQSBalAl0ggC1aBKpBEEqkGVSCMIVIMqkUYQqAZVIo0gUA2qRBpBoBpUbYMe+VmQbiM016BqG/TIz4J0G6G5BlXboEd+FqTbCM01qNoGPV+dilwUZKlYEgtZKp\r\nbEQpaKJbGQpWJJLGSpWBILWSqWxEKWiiWxkKViSSxkqVgSC1kqlsRCloolsZClYkksZKlYEgtZKpbEQpaKJbGQpWJJLGSpWBILWSqWxEKWiiWxkKViSSxkqVgSC1kqlsRCloolsZClYkksZKlYEgtZKpbEQpaKJbGQpWJJLGSpWBILWV6nWO93//7+59/fdweOL4mPh9vT3Lpx8/j\r\nBuROcv8g5l5ClYl0azK0fr0+c7GgT6+m+v8L9O8f7QZaKdWmkub3c9BoVi5ZinaBqG/R8m1jPbzfd4e3b8fB2xzb0cnrp+f3h9oXDIuCnx9eU+uKl06XyFcYxqHDsGofzt68Pz5yfglgPh35W46K1FKufSXnBQ5pJueall96O/Qu7QJaKlcX6bFB8eJ2d78b566RXWUIm42XNrXFu\r\nqSUvWjOxOJyN/lXFAnq+X6wUwOjH61MX/DPFBNwtY4/vR4T4eCh2nONjv7zdv/cpTj3gmsMq9fF0T3E6Lijmlrv6RWt6wez3XVqlTovr6XBwyK2wg57vFmtYP6avLkLqd8y0RebxmVi8tBwra8nkr6fG3unJBZlS2Y5qbJ2K1UHP3yHW2lbIS+NSNwxi/rJY+bC7zppYpTeKtYCev\r\n0Is/nl1x0nRDovZbb+T9iDWikZL5n89L1psdhOxigtmdxVrhJ6/Say03+W3X+VLQ9eE2Vuiju5d0f3L9CvQxPyv5zN8AZHOD0vg8B6rnEnH0ry9IEvFahNrfVNLcS52yZvxOwU2stnYJtbkyvl8Nmkyhn+F6WR21YssFatNrP4wu9Vtdo99fmecy3tT+iQ4vgm7fRlXrwlrYo1eFu\r\np0J4eZ9BIPO29P/uDZDT5P7ANZXqdYf4IkRP/Nas/xkL69LFW4BshSsaJY3Zu+5V3O90KWihVH9w66/H6r2+we99yDLgSyVCyJhSwVS2IhS8WSWMhSsSQWslQsiYUsFUtiIUvFkljIUrFiWf1BZgPzn5VmfPWy3wBZXrdYxHkm0VZmBgyHqz8LFigW0FyDqm3Qs79Y5c/GazcafIG\r\npAfluFsXaDM01qNoGPbuLldJ6eUh6xfyo91UDFAtorkHVNujZWyxu+Hw7LkPNW2QRJDeupNvP60+AzQyYHdYbhzmUj6BVL3ti28Nk+0OW1ytWusuqfE6h2A3z/U/5HqzJirK4oa8bFZOmh2cas8qzUblsvkVsMmqr3c6Q5dWKlaIiDN5sFbthfvs1fRoiFdSfAPtErDONg1j5T6TG\r\nPKXZdVLxlofJ9ocsr1WsYR9Mh+WClMhJ91nOl7TaE2CfiHWmcTGBqdmT65SfOSaj+A/j+yDLKxVrbSs5jcpumHLNqa/taJvEOtOoWEBzDaq2Qc+OYpHT2hhuUR+3v6fp8oaUs8MNYp1r/IJYF6HRErK8SrFYOUaHTuTlJDsxhj37H78MQpxynT93tUGs1ca886LL+cuOU83ra/Vhs\r\nv0hyysUa/GJD2ZZduTK01iuJdOxQaxzjYNY07F6nenExqFYM+jZS6xZSCOsKMvdsBvTfaf2BNh5sTqqjUms7q8c3vIXXeXzYcs5b3yYbH/I8grFkj8KWSqWxEKWiiWxkKViSSxkqVgSC1kqlsRCloolsZClYkksZKlYEgtZKpbEQpaKJbGQpWJJLGSpWBILWSqWxEKWiiWxkKViSS\r\nxkqVgSC1kqlsRCloolsZClYkksZKlYEgtZKpbEQpaKJbGQpWJJLGSpWBILWSqWxEKWiiWxkKViSSxkqVgSC1lelFjykyDdRmiuQdU26JGfBek2QnMNqrZBj/wsSLcRmmtQJdIIAtWgSqQRBKpBlUgjCFSDKpFGEKgGVSKNIFANqkQaQaAaVIk0gkA1qBJpBIFqUCXSCALVoEqkEQS\r\nqQZVIIwhUgyqRRhCoBlUijSBQDapEGkGgGlSJNIJAIiIiIvKn+PXrf3a7XwaS9OlHAAAAAElFTkSuQmCC";
         private const string Http = "http://";
-        private const string UrlArgs = "/static";
+        private const string StaticPath = "/static";
         #endregion Constants
 
         #region Fields
@@ -117,7 +117,7 @@ namespace Meldetra.Utilities
             StringBuilder uri = new StringBuilder();
             uri.Append(Http);
             uri.Append(hostIp);
-            uri.Append(UrlArgs);
+            uri.Append(StaticPath);
             uri.Append(imageRelativePath);
 
             return uri.ToString();

@@ -435,10 +435,10 @@ namespace Meldetra.Client.ViewModels
                     HoursList.Add(i.ToString());
                 }
             }
-            MinutesList.Add("00");
-            MinutesList.Add("15");
-            MinutesList.Add("30");
-            MinutesList.Add("45");
+            MinutesList.Add(StringConstants.InitialTime);
+            MinutesList.Add(StringConstants.FifteenMin);
+            MinutesList.Add(StringConstants.ThirtyMin);
+            MinutesList.Add(StringConstants.FourtyfiveMin);
         }
         #endregion
 
